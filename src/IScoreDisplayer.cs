@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public interface IScoreDisplayer
+{
+    /// <summary>
+    /// Receives the score value to show.
+    /// </summary>
+    void SetScoreDisplayed(int score);
+}
