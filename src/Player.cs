@@ -18,7 +18,7 @@ public class Player : PlayerBase
     protected override float GetHorizontal()
     {
         // Any lock zeroes every input, which also blanks the debug overlay.
-        if(lockedState != LockState.None)
+        if(lockedState != PlayerLockedState.None)
         {
             return 0;
         }
@@ -28,7 +28,7 @@ public class Player : PlayerBase
 
     protected override float GetVertical()
     {
-        if (lockedState != LockState.None)
+        if (lockedState != PlayerLockedState.None)
         {
             return 0;
         }
@@ -47,7 +47,7 @@ public class Player : PlayerBase
 
     protected override bool GetJump()
     {
-        if (lockedState != LockState.None)
+        if (lockedState != PlayerLockedState.None)
         {
             return false;
         }
@@ -59,7 +59,7 @@ public class Player : PlayerBase
 
     protected override bool GetJumpDown()
     {
-        if (lockedState != LockState.None)
+        if (lockedState != PlayerLockedState.None)
         {
             return false;
         }
@@ -70,7 +70,7 @@ public class Player : PlayerBase
 
     protected override float GetShoot()
     {
-        if (lockedState != LockState.None)
+        if (lockedState != PlayerLockedState.None)
         {
             return 0;
         }

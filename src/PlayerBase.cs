@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using NaughtyAttributes;
-using Patterns.Dependency_Injection;
 using UnityEngine;
 
 /// <summary>

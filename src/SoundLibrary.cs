@@ -45,7 +45,7 @@ public class SoundLibrary : MonoBehaviour, ISoundLibrary
 
     public AudioSource Play(PlayableSounds type)
     {
-        if (type == PlayableSounds.none)
+        if (type == PlayableSounds.None)
         {
             return null;
         }

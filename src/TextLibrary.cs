@@ -51,7 +51,7 @@ public class TextLibrary : MonoBehaviour, ITextLibrary
         // Needs the dictionary from Start. Any language but German reads English; unknown types
         // warn and yield an empty string.
         if (texts.ContainsKey(type))
-            return language == Language.German ? texts[type].GermanText : texts[type].EnglishText;
+            return language == Language.Deutsch ? texts[type].GermanText : texts[type].EnglishText;
         Debug.LogWarning("Undefined text for: " + type);
         return "";
     }

@@ -2,17 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// None makes Spawn return null without logging, so it can serve as a "spawn nothing" setting.
-/// </summary>
-public enum SpawnableObjects {
-    None,
-    SkipLevelButton,
-    LifeEntity,
-    UI_FlyingTime,
-    Coin
-}
-
-/// <summary>
 /// Maps each SpawnableObjects value to one prefab and instantiates it through the game instance so
 /// injected members get filled.
 /// </summary>

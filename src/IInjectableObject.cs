@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks an object whose public [Inject] properties the DependencyInjector fills.
+/// </summary>
+public interface IInjectableObject
+{
+}

@@ -1,0 +1,26 @@
+// Stand-in engine internals (not the engine): a loaded scene and its root objects.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// A loaded scene's name, path, build index and root objects.
+    /// </summary>
+    internal sealed class SceneData
+    {
+        internal static SceneData Active;
+        internal static SceneData DontDestroy;
+
+        internal readonly string name;
+        internal readonly string path;
+        internal readonly int buildIndex;
+        internal readonly List<GameObject> roots = new List<GameObject>();
+
+        internal SceneData(string path, int buildIndex)
+        {
+            this.path = path;
+            this.buildIndex = buildIndex;
+            name = System.IO.Path.GetFileNameWithoutExtension(path);
+        }
+    }
+}
