@@ -197,7 +197,7 @@ namespace UnityEngine
         /// </summary>
         internal GameObject CloneTree(Dictionary<object, object> map)
         {
-            var copy = new GameObject(name, null, transform.GetType());
+            var copy = new GameObject(name, (SceneData)null, transform.GetType());
             copy.m_Active = m_Active;
             copy.m_Layer = m_Layer;
             copy.m_Tag = m_Tag;

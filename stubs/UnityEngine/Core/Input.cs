@@ -15,7 +15,8 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName)
         {
-            return axes.TryGetValue(axisName, out float value) ? value : held.Contains(axisName) ? 1 : 0;
+            axes.TryGetValue(axisName, out float value);
+            return System.Math.Clamp(value + (held.Contains(axisName) ? 1 : 0), -1f, 1f);
         }
 
         public static bool GetButton(string buttonName) => held.Contains(buttonName);

@@ -18,8 +18,18 @@ namespace UnityEngine
 
         public string name
         {
-            get => m_Name;
-            set => m_Name = value;
+            get => this is Component c ? c.gameObject.name : m_Name;
+            set
+            {
+                if (this is Component c)
+                {
+                    c.gameObject.name = value;
+                }
+                else
+                {
+                    m_Name = value;
+                }
+            }
         }
 
         public static bool operator ==(Object x, Object y)

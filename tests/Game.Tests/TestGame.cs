@@ -1,0 +1,69 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Starts the game as the example does: a fresh host, example/'s prefabs and build scenes, the boot.
+/// </summary>
+public static class TestGame
+{
+    public static GameInstance Instance => (GameInstance)Static("instance").GetValue(null);
+
+    /// <summary>
+    /// A fresh host with example/'s assets and scenes (and any the test adds), booted into the menu.
+    /// </summary>
+    public static void Boot(Action addScenes = null)
+    {
+        Fresh();
+        Prefabs.Create();
+        Scenes.Register();
+        addScenes?.Invoke();
+        Host.Boot(typeof(GameInstance).Assembly);
+        Host.Step();
+    }
+
+    /// <summary>
+    /// A new start of the program: nothing registered, and no earlier shutdown.
+    /// </summary>
+    public static void Fresh()
+    {
+        Host.Reset();
+        Static("shutdown").SetValue(null, false);
+    }
+
+    /// <summary>
+    /// Loads a build scene through the game instance and steps until its objects have started.
+    /// </summary>
+    public static void Load(string scene, int checkpoint = 0)
+    {
+        Instance.LoadScene(scene, checkpoint);
+        Host.Step();
+        Host.Step();
+    }
+
+    public static string Scene => SceneManager.GetActiveScene().name;
+
+    public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    /// <summary>
+    /// Reads a private field, for state the game keeps to itself.
+    /// </summary>
+    public static object Field(object target, string name)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                return f.GetValue(target);
+            }
+        }
+        throw new ArgumentException(target.GetType().Name + " has no field " + name);
+    }
+
+    private static FieldInfo Static(string name)
+    {
+        return typeof(GameInstance).GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
+    }
+}
