@@ -192,7 +192,7 @@ public static class Prefabs
             "movementComponent", Add<MovementComponent>(Player, "moveMaxSpeed", 4f, "collisionLayer", (LayerMask)ground),
             "climbingComponent", Add<ClimbingComponent>(Player, "climbingSpeed", 3f, "horizontalSpeed", 1f),
             "pickupComponent", Add<PickupComponent>(Player, "offsetPickup", new Vector2(0, 1), "offsetPickupBig", new Vector2(0, 2)),
-            "shootingComponent", Add<ShootingComponent>(Player, "effectToSpawn", SpawnableObjects.Player_Projectle, "spawnLocation", muzzle.transform, "direction", aim.transform, "cooldown", 0.3f),
+            "shootingComponent", Add<ShootingComponent>(Player, "effectToSpawn", SpawnableObjects.Player_Projectle, "spawnLocation", muzzle.transform, "direction", aim.transform, "cooldown", 0.3f, "force", 500f),
             "checkpointTriggerComponent", Add<ParticleSystemComponent>(Player, "particleSystem", burst.GetComponent<ParticleSystem>()),
             "settings", settings,
             "moveInputName", "Horizontal", "jumpInputName", "Jump", "jump2InputName", "Jump2", "verticalInputName", "Vertical", "shootingInputName", "Fire1");

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using UnityEngine;
+using UnityEditor;
 using NaughtyAttributes;
 
 /// <summary>
@@ -16,12 +18,27 @@ public class LevelBuilder : MonoBehaviour
 
     [Button]
     private void PickFromPath() {
-        
+        UsedLevelSectionsPrefabs = FindSections();
     }
 
     [Button]
     private void Randomize() {
-        
+        LevelSection[] sections = FindSections();
+        UsedLevelSectionsPrefabs = new LevelSection[randomAmount];
+        for (int i = 0; i < randomAmount; i++) {
+            UsedLevelSectionsPrefabs[i] = sections[Random.Range(0, sections.Length)];
+        }
+    }
+
+    private LevelSection[] FindSections() {
+        List<LevelSection> sections = new List<LevelSection>();
+        foreach (string guid in AssetDatabase.FindAssets("t:Prefab", new[] { "Assets/Prefabs/" + pickFromPath })) {
+            LevelSection section = AssetDatabase.LoadAssetAtPath<GameObject>(AssetDatabase.GUIDToAssetPath(guid)).GetComponent<LevelSection>();
+            if (section != null) {
+                sections.Add(section);
+            }
+        }
+        return sections.ToArray();
     }
 
     [Button]

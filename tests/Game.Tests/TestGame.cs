@@ -11,12 +11,20 @@ public static class TestGame
     public static GameInstance Instance => (GameInstance)Static("instance").GetValue(null);
 
     /// <summary>
-    /// A fresh host with example/'s assets and scenes (and any the test adds), booted into the menu.
+    /// A fresh host with example/'s assets and scenes (and any the test adds), booted into the menu;
+    /// the leaderboard at leaderboardUrl when given.
     /// </summary>
-    public static void Boot(Action addScenes = null)
+    public static void Boot(Action addScenes = null, string leaderboardUrl = null)
     {
         Fresh();
-        Prefabs.Create();
+        if (leaderboardUrl == null)
+        {
+            Prefabs.Create();
+        }
+        else
+        {
+            Prefabs.Create(leaderboardUrl);
+        }
         Scenes.Register();
         addScenes?.Invoke();
         Host.Boot(typeof(GameInstance).Assembly);

@@ -1,0 +1,39 @@
+using UnityEngine;
+using static Prefabs;
+
+/// <summary>
+/// Parts example/'s level lacks: a food can giving score with a bubble effect, a one-up, a climbable
+/// rope and a barrier the player's bullets remove.
+/// </summary>
+public static class ItemPrefabs
+{
+    public static GameObject Foodcan, OneUp, Bubbles, Rope, Barrier;
+
+    /// <summary>
+    /// Builds them; call before the boot, as the factory reads its entries when it wakes.
+    /// </summary>
+    public static void Create()
+    {
+        Bubbles = Host.Prefab("Bubbles", null, typeof(ParticleSystem));
+        Add<Selfdestruct>(Bubbles, "destructAfterSeconds", 1f);
+        TestLevel.Define(SpawnableObjects.BubbleEffect, Bubbles);
+
+        Foodcan = Item("Foodcan");
+        Add<ScoreGivingItem>(Foodcan, "pickup", PickupObject.Foodcan, "scoreAmount", 10, "effectOnDestroy", SpawnableObjects.BubbleEffect);
+        OneUp = Item("OneUp");
+        Add<OneUpItem>(OneUp, "pickup", PickupObject.None, "effectOnDestroy", SpawnableObjects.BubbleEffect);
+
+        Rope = Host.Prefab("Rope", null, typeof(Climbable));
+        Box(Rope, new Vector2(0.4f, 4), new Vector2(0, 2), true);
+        Barrier = Host.Prefab("Barrier", null, typeof(DestroyedByPlayerBullets));
+        Box(Barrier, new Vector2(0.4f, 3), new Vector2(0, 1.5f), true);
+    }
+
+    private static GameObject Item(string name)
+    {
+        GameObject item = Host.Prefab(name);
+        Animated(item);
+        Box(item, new Vector2(0.6f, 0.6f), Vector2.one * 0.3f, true);
+        return item;
+    }
+}
