@@ -13,13 +13,12 @@ public static class EnemyPrefabs
     /// </summary>
     public static void Create()
     {
-        var walkOff = (LayerMask)(1 << GroundLayer);
         Jogger = Enemy("Jogger", new Vector2(0.8f, 1), RigidbodyType2D.Dynamic);
         GameObject ahead = Child(Jogger, "Ahead", new Vector3(0.6f, -0.6f, 0));
         GameObject behind = Child(Jogger, "Behind", new Vector3(-0.6f, -0.6f, 0));
         Add<Jogger>(Jogger, "activationRange", 15f, "scoreToAdd", 10, "haveWalkRange", true, "walkRange", 3f,
             "movementComponent", Add<MovementComponent>(Jogger, "moveMaxSpeed", 2f, "checkWalkOff", true, "forwardCheck", ahead.transform,
-                "backwardsCheck", behind.transform, "walkOffCheckSize", new Vector2(0.2f, 0.2f), "collisionLayer", walkOff),
+                "backwardsCheck", behind.transform, "walkOffCheckSize", new Vector2(0.2f, 0.2f), "collisionLayer", (LayerMask)(1 << GroundLayer)),
             "an_Walk", Animation("JoggerWalk", 2, true), "an_Knockout", Animation("JoggerKnockout", 2, false),
             "an_Turn", Animation("JoggerTurn", 2, false));
 

@@ -8,9 +8,9 @@ using UnityEngine;
 /// </summary>
 public static class WorldPrefabs
 {
-    public static GameObject SpawnerBlock, TeleporterBlock, LoadSceneBlock, CameraTarget, CameraMin;
+    public static GameObject SpawnerBlock, TeleporterBlock, LoadSceneBlock, CameraTarget, CameraMin, Follower;
     public static GameObject DamageZone, KillZone, ShowZone, Bouncer, JumpPad, Spawner, Door, Flowerpot;
-    public static GameObject Pidgeon, Clouds, Watcher, Poster, Bubble, DemoPlayer;
+    public static GameObject Pidgeon, Clouds, Watcher, Poster, Sign, Bubble, Title, DemoPlayer;
 
     public static void Create()
     {
@@ -29,6 +29,8 @@ public static class WorldPrefabs
         CameraMin = Host.Prefab("CameraMin", null, typeof(CameraMinDefiner));
         Prefabs.Child(CameraMin, "Left", new Vector3(-10, -12));
         Prefabs.Child(CameraMin, "Right", new Vector3(10, -8));
+        Follower = Host.Prefab("Follower");
+        Prefabs.Add<FollowPlayer>(Follower, "offset", new Vector3(0, 2));
 
         DamageZone = Trigger("DamageZone", new Vector2(1, 2));
         Prefabs.Add<EntityDamageZone>(DamageZone, "onlyDamagePlayer", true, "destroyAfterContact", true);
@@ -68,12 +70,22 @@ public static class WorldPrefabs
         Prefabs.Add<ScaleToPlayerDirection>(Watcher, "delay", 0.2f);
         Prefabs.Add<SpriteRandomizer>(Watcher, "sprites", new List<Sprite>(Prefabs.Arts("Face", 3)));
         Poster = Host.Prefab("Poster", null, typeof(PlaySFXOnStart));
+        Prefabs.Animated(Poster);
+        Prefabs.Add<SpriteAnimationRandomizer>(Poster, "spriteAnimations", new List<SpriteAnimation> { Prefabs.Animation("PosterA", 2, true), Prefabs.Animation("PosterB", 2, true) });
         Prefabs.Add<Selfdestruct>(Poster, "destructAfterSeconds", 0.5f);
         Host.SetField(Poster.GetComponent<PlaySFXOnStart>(), "soundToPlay", PlayableSounds.Cheering);
+        Sign = Trigger("Sign", new Vector2(0.5f, 2));
+        Prefabs.Animated(Sign);
+        Prefabs.Add<TriggerSpriteAnimationOnCollision>(Sign, "animation", Prefabs.Animation("SignWobble", 2, false), "soundToPlay", PlayableSounds.CollectItem);
         Bubble = Host.Prefab("Bubble", null, typeof(Animator));
         Prefabs.Text(Bubble, "Text", Vector3.zero);
         Prefabs.Child(Bubble, "Back", Vector3.zero, typeof(SpriteRenderer));
         Prefabs.Add<Speechbubble>(Bubble, "textsDE", new[] { "Hallo" }, "textsENG", new[] { "Hello" }, "textDuration", 10f);
+        Title = Host.Prefab("Title");
+        Prefabs.Child(Title, "A", Vector3.zero);
+        Prefabs.Child(Title, "B", Vector3.right);
+        Prefabs.Add<LetterOffset>(Title, "c2", new LetterOffset.CurveInfo { Curve = new AnimationCurve(), Duration = 1 },
+            "c1", new LetterOffset.CurveInfo { Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1)), OffsetPerLetter = 0.25f, PosPerUnit = 1, Duration = 1 });
 
         DemoPlayer = Host.Prefab("DemoPlayer");
         DemoPlayer.layer = Prefabs.PlayerLayer;

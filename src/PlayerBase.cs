@@ -361,6 +361,7 @@ public abstract class PlayerBase : Entity, IPlayer, IDamagable, IJumpoffTrigger,
 
         // Update animations
         UpdateAnimationsToState();
+        UpdateColliderToState(state);
     }
 
     /// <summary>

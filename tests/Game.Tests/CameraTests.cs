@@ -16,6 +16,7 @@ public class CameraTests
                 Scenes.Place(Prefabs.Floor, 20, floorY);
                 Scenes.Place(WorldPrefabs.CameraTarget, 8, floorY);
                 Scenes.Place(WorldPrefabs.CameraMin);
+                Scenes.Place(WorldPrefabs.Follower);
             });
         });
         TestGame.Load("Boss");
@@ -37,6 +38,7 @@ public class CameraTests
         Assert.InRange(player.position.x - camera.position.x, 1, 2);
         Host.Run(1.5f);
         Assert.Equal(new Vector3(11, 4, 0), camera.position);
+        Assert.Equal(player.position + new Vector3(0, 2), TestGame.Find<FollowPlayer>().transform.position);
 
         TestGame.Find<CameraBehaviour>().StartShake(0.2f, 10);
         Host.Step();

@@ -60,23 +60,28 @@ public class LevelTests
     }
 
     [Fact]
-    public void CheckpointCheatsLoadInOrderAndAnIndexPastTheLastLeavesThePlayer()
+    public void CheckpointsCountLeftToRightAndCheatsStepThroughThem()
     {
-        TestGame.Boot();
-        TestGame.Load("Level1");
+        TestGame.Boot(() => TestLevel.Register(() =>
+        {
+            Scenes.Place(Prefabs.Checkpoint, 6);
+            Scenes.Place(Prefabs.Checkpoint, 3);
+        }));
+        TestGame.Load("Test", 1);
+        Assert.Equal(3, TestGame.Find<Player>().transform.position.x, 1);
 
         TestGame.Find<LevelGameMode>().LoadNextCheckpoint();
         Host.Step();
-        Assert.Equal(14, TestGame.Find<Player>().transform.position.x, 1);
+        Assert.Equal(6, TestGame.Find<Player>().transform.position.x, 1);
 
         TestGame.Find<LevelGameMode>().LoadNextCheckpoint();
         Host.Step();
-        Assert.Contains("Warning: No checkpoint found for index 2", Host.Log);
+        Assert.Contains("Warning: No checkpoint found for index 3", Host.Log);
         Assert.Equal(0, TestGame.Find<Player>().transform.position.x, 1);
 
         TestGame.Find<LevelGameMode>().LoadPreviousCheckpoint();
         Host.Step();
-        Assert.Equal(14, TestGame.Find<Player>().transform.position.x, 1);
+        Assert.Equal(6, TestGame.Find<Player>().transform.position.x, 1);
     }
 
     [Fact]

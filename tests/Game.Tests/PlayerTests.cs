@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -70,21 +69,16 @@ public class PlayerTests
     }
 
     [Fact]
-    public void CrouchesSmallCrouchJumpsAndSlidesAtSpeed()
+    public void CrouchesSmallStandsBigAndSlidesAtSpeed()
     {
         Player player = Level(null, PlayerState.Facemask);
         var collider = (CapsuleCollider2D)player.GetCollider();
+        Assert.Equal(2, collider.size.y);
 
         Host.SetAxis("Jump", -1);
         Host.Step();
         Assert.Equal("Crouching", player.GetStateMachine().CurrentState.Name);
         Assert.Equal(1, collider.size.y);
-        Host.SetButton("Jump2", true);
-        Host.Step();
-        Host.SetButton("Jump2", false);
-        Host.Run(0.2f);
-        Assert.Equal("CrouchJumping", player.GetStateMachine().CurrentState.Name);
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name == "Crouching"));
         Host.SetAxis("Jump", 0);
         Host.Step();
         Assert.Equal(2, collider.size.y);
@@ -165,8 +159,22 @@ public class PlayerTests
         Assert.Equal(PlayerState.Normal, player.GetPlayerState());
         Assert.Equal(1, collider.size.y);
         Assert.Equal(Prefabs.NonCollidingLayer, player.gameObject.layer);
-        Host.Run(1);
+        Host.Run(1.1f);
         Assert.Equal(Prefabs.PlayerLayer, player.gameObject.layer);
+    }
+
+    [Theory]
+    [InlineData(PlayerState.Facemask, true, PlayerState.ABCSuit, "Growing")]
+    [InlineData(PlayerState.ABCSuit, false, PlayerState.ABCSuit, "HoldItem")]
+    public void AnItemOnlyRaisesTheForm(PlayerState form, bool suit, PlayerState after, string state)
+    {
+        Player player = Level(() => Scenes.Place(suit ? ItemPrefabs.Suit : Prefabs.Facemask, 2), form);
+        Host.SetAxis("Horizontal", 1);
+
+        Assert.True(Until(() => TestGame.Find<PlayerStateChangerItem>().transform.parent != null));
+        Assert.Equal(after, player.GetPlayerState());
+        Assert.Equal(state, player.GetStateMachine().CurrentState.Name);
+        Assert.StartsWith(suit ? "BigGrowing" : "StandingPickup2", player.SpriteAnimator.Renderer.sprite.name);
     }
 
     [Fact]

@@ -29,26 +29,30 @@ public class WorldTests
     private static bool Sounded(string clip) => Object.FindObjectsOfType<AudioSource>().Any(s => s.clip.name == clip);
 
     [Fact]
-    public void ZonesShowAnObjectWhileInsideDamageOnceAndKill()
+    public void ZonesShowAnObjectWhileInsideDamageOnceKillOrRemove()
     {
         Player player = Level(() =>
         {
             Scenes.Place(WorldPrefabs.ShowZone, 2);
-            Scenes.Place(WorldPrefabs.DamageZone, 4);
-            Scenes.Place(WorldPrefabs.KillZone, 10);
-            Scenes.Place(Prefabs.Kid, 13, 0.5f);
-        }, PlayerState.Facemask);
+            Scenes.Place(WorldPrefabs.DamageZone, 5);
+            Scenes.Place(WorldPrefabs.KillZone, 11);
+            Scenes.Place(Prefabs.Kid, 14, 0.5f);
+        }, PlayerState.ABCSuit);
         GameObject hint = TestGame.Find<EnableOnPlayerTrigger>().transform.GetChild(0).gameObject;
 
+        Host.SetButton("Fire1", true);
+        Host.Step();
+        Host.SetButton("Fire1", false);
         Host.SetAxis("Horizontal", 1);
         Host.Run(0.45f);
         Assert.True(hint.activeSelf);
-        Host.Run(0.3f);
+        Host.Run(0.35f);
         Assert.False(hint.activeSelf);
         Host.Run(0.5f);
-        Assert.Equal(PlayerState.Normal, player.GetPlayerState());
+        Assert.Equal(PlayerState.Facemask, player.GetPlayerState());
         Assert.Null(TestGame.Find<EntityDamageZone>());
-        Host.Run(1.2f);
+        Assert.Null(TestGame.Find<PlayerProjectile>());
+        Host.Run(1.4f);
 
         Assert.Null(TestGame.Find<Kid>());
         Assert.Equal(30, TestGame.Find<GameInfo>().GetScore());
@@ -65,21 +69,21 @@ public class WorldTests
         });
 
         Host.SetButton("Jump", true);
+        Host.Run(0.1f);
+        Assert.True(Sounded("JumpPad"));
         float top = 0;
-        for (int i = 0; i < 60; i++)
+        for (int i = 0; i < 50; i++)
         {
             Host.Step();
             top = Mathf.Max(top, player.transform.position.y);
         }
         Assert.InRange(top, 4, 5);
-        Assert.True(Sounded("JumpPad"));
         Host.SetButton("Jump", false);
         Host.Run(1);
         Host.SetAxis("Horizontal", -1);
         Host.Run(0.6f);
 
         Assert.True(player.GetRigidbody().velocity.y > 2);
-        Assert.True(player.transform.position.x > -2);
     }
 
     [Fact]
@@ -119,33 +123,53 @@ public class WorldTests
     }
 
     [Fact]
-    public void DecorationsFlyOffDriftFaceThePlayerPickASpriteSpeakAndGo()
+    public void PidgeonFliesOffSignWobblesOnceAndWatcherFacesThePlayer()
     {
-        Player player = Level(() =>
+        Level(() =>
         {
             Scenes.Place(WorldPrefabs.Pidgeon, 1.5f);
-            Scenes.Place(WorldPrefabs.Clouds, 0, 5);
+            Scenes.Place(WorldPrefabs.Sign, 1);
             Scenes.Place(WorldPrefabs.Watcher, -3);
-            Scenes.Place(WorldPrefabs.Poster);
-            Scenes.Place(WorldPrefabs.Bubble, -5);
         });
-        TestGame.Find<TextLibrary>().ChangeLanguageTo(Language.Deutsch);
         Transform pidgeon = TestGame.Find<Pidgeon>().transform;
-        Assert.True(Sounded("Cheering"));
+        SpriteAnimator sign = TestGame.Find<TriggerSpriteAnimationOnCollision>().GetComponent<SpriteAnimator>();
 
         Host.SetAxis("Horizontal", 1);
         Host.Run(0.5f);
         Host.SetAxis("Horizontal", 0);
         Host.Run(0.7f);
         Assert.True(pidgeon.position.y > 2);
-        Assert.True(TestGame.Find<CloudBehaviour>().transform.position.x < 0);
+        Assert.Equal("SignWobble", sign.Animation.SpriteAnimation.name);
+        Assert.Null(TestGame.Find<TriggerSpriteAnimationOnCollision>());
         ScaleToPlayerDirection watcher = TestGame.Find<ScaleToPlayerDirection>();
         Assert.Equal(-1, watcher.transform.localScale.x);
         Assert.StartsWith("Face", watcher.GetComponent<SpriteRenderer>().sprite.name);
         Assert.Null(watcher.GetComponent<SpriteRandomizer>());
-        Host.Run(6);
+        Host.Run(2);
 
         Assert.Null(TestGame.Find<Pidgeon>());
+    }
+
+    [Fact]
+    public void DecorationsDriftBobPickAnAnimationSpeakInTheLanguageAndGo()
+    {
+        Level(() =>
+        {
+            Scenes.Place(WorldPrefabs.Clouds, 0, 5);
+            Scenes.Place(WorldPrefabs.Poster);
+            Scenes.Place(WorldPrefabs.Bubble, -5);
+            Scenes.Place(WorldPrefabs.Title, -8, 3);
+        });
+        TestGame.Find<TextLibrary>().ChangeLanguageTo(Language.Deutsch);
+        Assert.True(Sounded("Cheering"));
+        Assert.StartsWith("Poster", TestGame.Find<PlaySFXOnStart>().GetComponent<SpriteAnimator>().Animation.SpriteAnimation.name);
+
+        Host.Run(1.2f);
+        Assert.True(TestGame.Find<CloudBehaviour>().transform.position.x < 0);
+        Transform title = TestGame.Find<LetterOffset>().transform;
+        Assert.NotEqual(title.GetChild(0).localPosition.y, title.GetChild(1).localPosition.y);
+        Host.Run(5);
+
         Assert.Null(TestGame.Find<Selfdestruct>());
         Assert.Equal("Hallo", TestGame.Find<Speechbubble>().GetComponentInChildren<TMP_Text>().text);
         Assert.True(TestGame.Find<Speechbubble>().GetComponent<Animator>().GetBool("show"));

@@ -4,14 +4,25 @@ namespace UnityEngine
     /// <summary>
     /// A curve through keys sorted by time; Evaluate interpolates linearly.
     /// </summary>
+    [System.Serializable]
     public class AnimationCurve
     {
+        [SerializeField] private Keyframe[] m_Keys;
+
+        private AnimationCurve() : this(new Keyframe[0])
+        {
+        }
+
         public AnimationCurve(params Keyframe[] keys)
         {
             this.keys = keys;
         }
 
-        public Keyframe[] keys { get; set; }
+        public Keyframe[] keys
+        {
+            get => m_Keys;
+            set => m_Keys = value;
+        }
 
         public float Evaluate(float time)
         {
