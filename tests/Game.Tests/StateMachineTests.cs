@@ -7,19 +7,9 @@ using Xunit;
 /// </summary>
 public class StateMachineTests
 {
-    /// <summary>
-    /// A level scene "Test" built by build, with the level game mode, loaded and started.
-    /// </summary>
-    private static void Level(System.Action build)
+    private static void Level(System.Action place)
     {
-        TestGame.Boot(() =>
-        {
-            var info = ScriptableObject.CreateInstance<SceneInfo>();
-            info.SceneName = "Test";
-            info.GameMode = Prefabs.LevelMode;
-            Host.Asset("Core/SceneInfos/Test", info);
-            Host.Scene("Assets/Scenes/Test.unity", build);
-        });
+        TestGame.Boot(() => TestLevel.Register(place));
         TestGame.Load("Test");
     }
 
@@ -32,21 +22,20 @@ public class StateMachineTests
     }
 
     [Fact]
-    public void TransitionsMoveOnTheirConditionsAndAForcedMoveRunsAtOnce()
+    public void TransitionsMoveOnTheirConditionsToOtherStatesOrTheSameAndAForcedMoveRunsAtOnce()
     {
         Level(() =>
         {
-            Scenes.Place(Prefabs.Floor, 20);
-            GameObject wall = Host.Prefab("Wall");
-            wall.layer = Prefabs.GroundLayer;
-            Prefabs.Box(wall, new Vector2(1, 4), new Vector2(0, 0));
-            Scenes.Place(wall, 2, 2);
+            Scenes.Place(ItemPrefabs.Crate, 2);
             Scenes.Place(Prefabs.Kid, 5, 0.5f);
+            Scenes.Place(EnemyPrefabs.Tissue, -8, 1);
         });
         Kid kid = TestGame.Find<Kid>();
         List<string> log = Log(kid);
+        List<string> tissueLog = Log(TestGame.Find<TissueEnemy>());
 
         Host.Run(1.5f);
+        Assert.Contains("Drop -> Drop", tissueLog);
         Assert.Equal(new[] { "Walk -> Fall", "Fall -> Crying" }, log);
         Assert.Equal("Kid", kid.GetStateMachine().ToString());
 
@@ -59,13 +48,7 @@ public class StateMachineTests
     [Fact]
     public void TheFirstPassingTransitionWins()
     {
-        Level(() =>
-        {
-            Scenes.Place(Prefabs.Floor, 20);
-            GameObject rope = Host.Prefab("Rope", null, typeof(Climbable));
-            Prefabs.Box(rope, new Vector2(0.5f, 6), new Vector2(0, 3), true);
-            Scenes.Place(rope);
-        });
+        Level(() => Scenes.Place(ItemPrefabs.Rope));
         Player player = TestGame.Find<Player>();
         Host.Run(1);
         List<string> log = Log(player);
