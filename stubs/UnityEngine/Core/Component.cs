@@ -58,8 +58,8 @@ namespace UnityEngine
                 b.Send("OnDestroy");
                 Host.Unregister(b);
             }
-            destroyed = true;
             m_GameObject.components.Remove(this);
+            destroyed = true;
         }
     }
 }
