@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -17,7 +18,7 @@ public static class Program
         Host.Run(0.5f);
         Console.WriteLine("== Scene: " + SceneManager.GetActiveScene().name);
 
-        UnityEngine.Object.FindObjectOfType<MainManuHandler>().Play();
+        Find<MainManuHandler>().Play();
         while (SceneManager.GetActiveScene().name != "Level1")
         {
             Host.SetKey(KeyCode.Space, SceneManager.GetActiveScene().name == "Intro" && Time.frameCount % 40 == 0);
@@ -26,13 +27,13 @@ public static class Program
         Host.SetKey(KeyCode.Space, false);
         Console.WriteLine("== Scene: " + SceneManager.GetActiveScene().name);
 
-        IGameInfo gameInfo = UnityEngine.Object.FindObjectOfType<GameInfo>();
+        IGameInfo gameInfo = Find<GameInfo>();
         Host.SetAxis("Horizontal", 1);
         bool jumped = false;
         for (int frame = 1; frame <= 300; frame++)
         {
-            Player player = UnityEngine.Object.FindObjectOfType<Player>();
-            Kid kid = UnityEngine.Object.FindObjectOfType<Kid>();
+            Player player = Find<Player>();
+            Kid kid = Find<Kid>();
             bool jump = !jumped && player != null && kid != null && kid.transform.position.x - player.transform.position.x < 4.1f;
             jumped |= jump;
             Host.SetButton("Jump", jump);
@@ -44,5 +45,10 @@ public static class Program
                     $"lives={gameInfo.GetLives()} timeLeft={gameInfo.GetTimeLeft():0.0}");
             }
         }
+    }
+
+    private static T Find<T>() where T : UnityEngine.Object
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
     }
 }

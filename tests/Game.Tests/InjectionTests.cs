@@ -13,7 +13,7 @@ public class InjectionTests
         GameInfo gameInfo = new GameObject("Services").AddComponent<GameInfo>();
         var menu = new GameObject("Menu");
         var credits = new GameObject("Credits");
-        credits.transform.SetParent(menu.transform);
+        credits.transform.parent = menu.transform;
         credits.SetActive(false);
         GameOverHandler handler = credits.AddComponent<GameOverHandler>();
 

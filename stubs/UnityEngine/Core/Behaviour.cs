@@ -24,7 +24,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled => m_Enabled && gameObject.activeInHierarchy;
     }
 }

@@ -18,17 +18,7 @@ namespace UnityEngine
 
         public Transform transform => m_GameObject.transform;
 
-        public string tag
-        {
-            get => m_GameObject.tag;
-            set => m_GameObject.tag = value;
-        }
-
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-
-        public Component GetComponent(Type type) => m_GameObject.GetComponent(type);
-
-        public T[] GetComponents<T>() => m_GameObject.GetComponents<T>();
 
         public T GetComponentInChildren<T>(bool includeInactive = false) => m_GameObject.GetComponentInChildren<T>(includeInactive);
 

@@ -133,11 +133,6 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault(c => !(c as Object).destroyed);
         }
 
-        public Component GetComponent(Type type)
-        {
-            return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
-        }
-
         public T[] GetComponents<T>()
         {
             return components.OfType<T>().Where(c => !(c as Object).destroyed).ToArray();

@@ -116,11 +116,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return FindObjectsOfType<T>().FirstOrDefault();
-        }
-
         internal virtual void DestroyNow()
         {
             destroyed = true;

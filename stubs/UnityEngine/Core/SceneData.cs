@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// A loaded scene's name, path, build index and root objects.
+    /// A loaded scene's name and root objects.
     /// </summary>
     internal sealed class SceneData
     {
@@ -12,14 +12,10 @@ namespace UnityEngine
         internal static SceneData DontDestroy;
 
         internal readonly string name;
-        internal readonly string path;
-        internal readonly int buildIndex;
         internal readonly List<GameObject> roots = new List<GameObject>();
 
-        internal SceneData(string path, int buildIndex)
+        internal SceneData(string path)
         {
-            this.path = path;
-            this.buildIndex = buildIndex;
             name = System.IO.Path.GetFileNameWithoutExtension(path);
         }
     }

@@ -36,12 +36,6 @@ namespace UnityEngine
 
         public Vector3 lossyScale => m_Parent == null ? m_LocalScale : Multiply(m_Parent.lossyScale, m_LocalScale);
 
-        public Quaternion localRotation
-        {
-            get => m_LocalRotation;
-            set => m_LocalRotation = value;
-        }
-
         public Quaternion rotation
         {
             get => m_LocalRotation;
@@ -76,11 +70,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation)
         {
             position += translation;
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform parent, bool worldPositionStays)

@@ -15,10 +15,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => data?.name;
 
-        public string path => data?.path;
-
-        public int buildIndex => data?.buildIndex ?? -1;
-
         public GameObject[] GetRootGameObjects() => data == null ? new GameObject[0] : data.roots.ToArray();
     }
 }

@@ -42,7 +42,7 @@ namespace UnityEngine.SceneManagement
                     go.DestroyNow();
                 }
             }
-            SceneData.Active = new SceneData(Host.buildScenes[index].Key, index);
+            SceneData.Active = new SceneData(Host.buildScenes[index].Key);
             Host.buildScenes[index].Value();
             activeSceneChanged?.Invoke(old, GetActiveScene());
         }
