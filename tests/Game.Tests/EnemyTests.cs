@@ -10,7 +10,7 @@ public class EnemyTests
     [Fact]
     public void KidWalksUntilBlockedAheadThenFallsAndCries()
     {
-        Level(() =>
+        TestGame.Level(() =>
         {
             Scenes.Place(ItemPrefabs.Crate, 3);
             Scenes.Place(Prefabs.Kid, 7, 0.5f);
@@ -20,9 +20,9 @@ public class EnemyTests
         Host.Run(0.5f);
         Assert.Equal("Walk", kid.GetStateMachine().CurrentState.Name);
         Assert.True(kid.transform.position.x < 6.5f);
-        Assert.True(Until(() => kid.GetStateMachine().CurrentState.Name == "Fall"));
+        Assert.True(TestGame.Until(() => kid.GetStateMachine().CurrentState.Name == "Fall"));
         Assert.InRange(kid.transform.position.x, 4.5f, 4.7f);
-        Assert.True(Until(() => kid.GetStateMachine().CurrentState.Name == "Crying"));
+        Assert.True(TestGame.Until(() => kid.GetStateMachine().CurrentState.Name == "Crying"));
         Assert.Equal("KidCry", kid.SpriteAnimator.Animation.SpriteAnimation.name);
         Assert.Equal(Prefabs.NonCollidingLayer, kid.gameObject.layer);
     }
@@ -32,12 +32,12 @@ public class EnemyTests
     [InlineData(2, 5)]
     public void JoggerTurnsAtAWalkOffEdgeOrAtTheEndOfItsRange(float start, float turn)
     {
-        Level(() => Scenes.Place(EnemyPrefabs.Jogger, start));
+        TestGame.Level(() => Scenes.Place(EnemyPrefabs.Jogger, start));
         Jogger jogger = TestGame.Find<Jogger>();
 
-        Assert.True(Until(() => jogger.GetStateMachine().CurrentState.Name == "Turn"));
+        Assert.True(TestGame.Until(() => jogger.GetStateMachine().CurrentState.Name == "Turn"));
         Assert.Equal(turn, jogger.transform.position.x, 0);
-        Assert.True(Until(() => jogger.GetStateMachine().CurrentState.Name == "Walk"));
+        Assert.True(TestGame.Until(() => jogger.GetStateMachine().CurrentState.Name == "Walk"));
         Host.Run(0.5f);
         Assert.Equal(-1, jogger.transform.localScale.x);
         Assert.True(jogger.transform.position.x < turn - 0.5f);
@@ -46,65 +46,49 @@ public class EnemyTests
     [Fact]
     public void PrepperTossesRightAndLeftInTurnsWhoseTossGoesOnContactAndHidesWhenShot()
     {
-        Level(() => Scenes.Place(EnemyPrefabs.Prepper, 4), PlayerState.ABCSuit);
+        TestGame.Level(() => Scenes.Place(EnemyPrefabs.Prepper, 4), PlayerState.ABCSuit);
         Prepper prepper = TestGame.Find<Prepper>();
 
         Host.Run(0.1f);
         Assert.Equal("Right", prepper.GetStateMachine().CurrentState.Name);
         Assert.True(TestGame.Find<KillableProjectile>().Rigidbody.velocity.x > 0);
-        Assert.True(Until(() => prepper.GetStateMachine().CurrentState.Name == "Left"));
+        Assert.True(TestGame.Until(() => prepper.GetStateMachine().CurrentState.Name == "Left"));
         Assert.Equal(-1, prepper.transform.localScale.x);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<KillableProjectile>().Length);
-        Assert.True(Until(() => UnityEngine.Object.FindObjectsOfType<KillableProjectile>().Length == 1));
+        Assert.True(TestGame.Until(() => UnityEngine.Object.FindObjectsOfType<KillableProjectile>().Length == 1));
         Assert.Equal(PlayerState.ABCSuit, TestGame.Find<Player>().GetPlayerState());
 
         Host.SetAxis("Horizontal", 1);
         Host.Step();
         Host.SetAxis("Horizontal", 0);
         Host.SetButton("Fire1", true);
-        Assert.True(Until(() => prepper.GetStateMachine().CurrentState.Name == "Hide"));
-        Assert.True(Until(() => prepper.GetStateMachine().CurrentState.Name == "Idle"));
+        Assert.True(TestGame.Until(() => prepper.GetStateMachine().CurrentState.Name == "Hide"));
+        Assert.True(TestGame.Until(() => prepper.GetStateMachine().CurrentState.Name == "Idle"));
     }
 
     [Fact]
     public void TissueEnemyDropsOnEachDropAndDiesWhenShot()
     {
-        Level(() => Scenes.Place(EnemyPrefabs.Tissue, 12, 1), PlayerState.ABCSuit);
+        TestGame.Level(() => Scenes.Place(EnemyPrefabs.Tissue, 12, 1), PlayerState.ABCSuit);
         Host.Run(0.9f);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<KillableProjectile>().Length);
 
         Host.SetButton("Fire1", true);
-        Assert.True(Until(() => TestGame.Find<TissueEnemy>().GetStateMachine().CurrentState.Name == "Death"));
-        Assert.True(Until(() => TestGame.Find<TissueEnemy>() == null));
+        Assert.True(TestGame.Until(() => TestGame.Find<TissueEnemy>().GetStateMachine().CurrentState.Name == "Death"));
+        Assert.True(TestGame.Until(() => TestGame.Find<TissueEnemy>() == null));
         Assert.Equal(60, TestGame.Find<GameInfo>().GetScore());
     }
 
     [Fact]
     public void FlyerHurtsOnceInPassingAndGoesBehindThePlayer()
     {
-        Level(() => Scenes.Place(EnemyPrefabs.Flyer, 6, 0.5f), PlayerState.ABCSuit);
+        TestGame.Level(() => Scenes.Place(EnemyPrefabs.Flyer, 6, 0.5f), PlayerState.ABCSuit);
         FlyingEnemy flyer = TestGame.Find<FlyingEnemy>();
 
         Host.Run(2.5f);
         Assert.True(flyer.transform.position.x < -1);
         Assert.Equal(PlayerState.Facemask, TestGame.Find<Player>().GetPlayerState());
-        Assert.True(Until(() => TestGame.Find<FlyingEnemy>() == null));
+        Assert.True(TestGame.Until(() => TestGame.Find<FlyingEnemy>() == null));
         Assert.InRange(Time.time, 3.7f, 4);
-    }
-
-    private static void Level(Action place, PlayerState form = PlayerState.Normal)
-    {
-        TestGame.Boot(() => TestLevel.Register(place));
-        TestGame.Find<GameInfo>().SetPlayerState(form);
-        TestGame.Load("Test");
-    }
-
-    private static bool Until(Func<bool> done, float seconds = 3)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.02f)
-        {
-            Host.Step();
-        }
-        return done();
     }
 }

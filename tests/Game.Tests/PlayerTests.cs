@@ -27,7 +27,7 @@ public class PlayerTests
         Host.Run(0.3f);
         Assert.Equal("Jumping", player.GetStateMachine().CurrentState.Name);
         Assert.True(player.transform.position.y > 1);
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name == "Standing"));
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name == "Standing"));
         Assert.Equal(0, player.transform.position.y, 1);
     }
 
@@ -40,7 +40,7 @@ public class PlayerTests
         Host.SetButton("Jump", false);
         Host.Run(0.4f);
         float tapped = player.transform.position.y;
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name == "Standing"));
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name == "Standing"));
         Host.SetButton("Jump", true);
         Host.Run(0.42f);
         Assert.True(player.transform.position.y > tapped);
@@ -52,9 +52,9 @@ public class PlayerTests
         Host.SetButton("Jump", true);
         Host.Step();
         Host.SetButton("Jump", false);
-        Assert.True(Until(() => player.Rigidbody.velocity.y < 0 && player.transform.position.y < 0.3f));
+        Assert.True(TestGame.Until(() => player.Rigidbody.velocity.y < 0 && player.transform.position.y < 0.3f));
         Host.SetButton("Jump", true);
-        Assert.True(Until(() => player.Rigidbody.velocity.y > 0, 0.2f));
+        Assert.True(TestGame.Until(() => player.Rigidbody.velocity.y > 0, 0.2f));
     }
 
     [Fact]
@@ -96,13 +96,13 @@ public class PlayerTests
     {
         Player player = Level(() => Scenes.Place(ItemPrefabs.Rope));
         Host.SetAxis("Jump", 1);
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name == "Climbing"));
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name == "Climbing"));
         Host.Run(0.4f);
         Assert.InRange(player.transform.position.y, 1, 2);
         Assert.Equal(0, player.Rigidbody.gravityScale);
 
         Host.SetAxis("Jump", -1);
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name != "Climbing"));
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name != "Climbing"));
         Assert.Equal(0, player.transform.position.y, 1);
         Assert.Equal(2, player.Rigidbody.gravityScale);
         Assert.Equal(Prefabs.PlayerLayer, player.gameObject.layer);
@@ -129,7 +129,7 @@ public class PlayerTests
         Player player = TestGame.Find<Player>();
         Host.SetAxis("Horizontal", 1);
 
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name == "Dying"));
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name == "Dying"));
         Assert.Equal("SmallDie", player.SpriteAnimator.Animation.SpriteAnimation.name);
         Assert.Contains(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "DeathEffect(Clone)");
         Assert.Equal("Damager", TestGame.Find<Kid>().SpriteAnimator.Renderer.material.name);
@@ -148,14 +148,14 @@ public class PlayerTests
         var collider = (CapsuleCollider2D)player.GetCollider();
         Host.SetAxis("Horizontal", 1);
 
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name == "HoldItem"));
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name == "HoldItem"));
         Assert.Equal("StandingPickup0", player.SpriteAnimator.Renderer.sprite.name);
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name == "Growing"));
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name == "Growing"));
         Assert.Equal(PlayerState.Facemask, player.GetPlayerState());
         Assert.Equal("SmallGrowing", player.SpriteAnimator.Animation.SpriteAnimation.name);
         Assert.Equal(2, collider.size.y);
 
-        Assert.True(Until(() => player.GetStateMachine().CurrentState.Name == "Shrinking"));
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name == "Shrinking"));
         Assert.Equal(PlayerState.Normal, player.GetPlayerState());
         Assert.Equal(1, collider.size.y);
         Assert.Equal(Prefabs.NonCollidingLayer, player.gameObject.layer);
@@ -171,7 +171,7 @@ public class PlayerTests
         Player player = Level(() => Scenes.Place(suit ? ItemPrefabs.Suit : Prefabs.Facemask, 2), form);
         Host.SetAxis("Horizontal", 1);
 
-        Assert.True(Until(() => TestGame.Find<PlayerStateChangerItem>().transform.parent != null));
+        Assert.True(TestGame.Until(() => TestGame.Find<PlayerStateChangerItem>().transform.parent != null));
         Assert.Equal(after, player.GetPlayerState());
         Assert.Equal(state, player.GetStateMachine().CurrentState.Name);
         Assert.StartsWith(suit ? "BigGrowing" : "StandingPickup2", player.SpriteAnimator.Renderer.sprite.name);
@@ -186,7 +186,7 @@ public class PlayerTests
         Host.Run(0.3f);
         Host.SetAxis("Jump", -1);
 
-        Assert.True(Until(() => TestGame.Find<Kid>().GetStateMachine().CurrentState.Name == "Knockout"));
+        Assert.True(TestGame.Until(() => TestGame.Find<Kid>().GetStateMachine().CurrentState.Name == "Knockout"));
         Assert.Equal("Sliding", player.GetStateMachine().CurrentState.Name);
         Assert.Equal(30, TestGame.Find<GameInfo>().GetScore());
     }
@@ -202,7 +202,7 @@ public class PlayerTests
 
         PlayerProjectile shot = TestGame.Find<PlayerProjectile>();
         Assert.Equal(new Vector3(0.6f, 1, 0), shot.transform.position);
-        Assert.True(Until(() => TestGame.Find<Kid>().GetStateMachine().CurrentState.Name == "Knockout"));
+        Assert.True(TestGame.Until(() => TestGame.Find<Kid>().GetStateMachine().CurrentState.Name == "Knockout"));
         Assert.Equal(PlayerState.ABCSuit, TestGame.Find<Player>().GetPlayerState());
         Host.Step();
         Assert.Equal("Splash", shot.SpriteAnimator.Animation.SpriteAnimation.name);
@@ -230,19 +230,8 @@ public class PlayerTests
 
     private static Player Level(Action place = null, PlayerState form = PlayerState.Normal)
     {
-        TestGame.Boot(() => TestLevel.Register(place));
-        TestGame.Find<GameInfo>().SetPlayerState(form);
-        TestGame.Load("Test");
+        TestGame.Level(place, form);
         Host.Run(0.1f);
         return TestGame.Find<Player>();
-    }
-
-    private static bool Until(Func<bool> done, float seconds = 3)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.02f)
-        {
-            Host.Step();
-        }
-        return done();
     }
 }

@@ -16,10 +16,10 @@ public class ScoreTests
         Player player = TestGame.Find<Player>();
         Kid kid = TestGame.Find<Kid>();
         Host.SetAxis("Horizontal", 1);
-        Assert.True(Until(() => kid.transform.position.x - player.transform.position.x < 4.1f));
+        Assert.True(TestGame.Until(() => kid.transform.position.x - player.transform.position.x < 4.1f));
         Host.SetButton("Jump", true);
 
-        Assert.True(Until(() => kid.GetStateMachine().CurrentState.Name == "Knockout"));
+        Assert.True(TestGame.Until(() => kid.GetStateMachine().CurrentState.Name == "Knockout"));
         Assert.Equal(30, TestGame.Find<GameInfo>().GetScore());
         ScoreDisplayer popUp = TestGame.Find<ScoreDisplayer>();
         TMPro.TMP_Text text = popUp.GetComponentInChildren<TMPro.TMP_Text>();
@@ -73,10 +73,10 @@ public class ScoreTests
         TestGame.Load("Test");
         Host.SetAxis("Horizontal", 1);
 
-        Assert.True(Until(() => TestGame.Find<GameInfo>().GetScore() > 0));
+        Assert.True(TestGame.Until(() => TestGame.Find<GameInfo>().GetScore() > 0));
         Assert.Equal(30, TestGame.Find<GameInfo>().GetScore());
         Assert.Equal(new Vector3(2, 0, 0), Array.Find(UnityEngine.Object.FindObjectsOfType<ParticleSystem>(), p => p.name == "Bubbles(Clone)").transform.position);
-        Assert.True(Until(() => TestGame.Find<OneUpItem>() == null));
+        Assert.True(TestGame.Until(() => TestGame.Find<OneUpItem>() == null));
         Assert.Equal(after, TestGame.Find<GameInfo>().GetLives());
         Assert.Null(TestGame.Find<ScoreGivingItem>());
     }
@@ -94,14 +94,5 @@ public class ScoreTests
         Assert.Equal(3, info.GetLives());
         Assert.Equal(40, info.GetScore());
         Assert.Contains("Warning: Not allowed change detected, reverting value", Host.Log);
-    }
-
-    private static bool Until(Func<bool> done, float seconds = 3)
-    {
-        for (float t = 0; t < seconds && !done(); t += 0.02f)
-        {
-            Host.Step();
-        }
-        return done();
     }
 }

@@ -7,12 +7,6 @@ using Xunit;
 /// </summary>
 public class StateMachineTests
 {
-    private static void Level(System.Action place)
-    {
-        TestGame.Boot(() => TestLevel.Register(place));
-        TestGame.Load("Test");
-    }
-
     private static List<string> Log(IStateMachineUser user)
     {
         var lines = new List<string>();
@@ -24,7 +18,7 @@ public class StateMachineTests
     [Fact]
     public void TransitionsMoveOnTheirConditionsToOtherStatesOrTheSameAndAForcedMoveRunsAtOnce()
     {
-        Level(() =>
+        TestGame.Level(() =>
         {
             Scenes.Place(ItemPrefabs.Crate, 2);
             Scenes.Place(Prefabs.Kid, 5, 0.5f);
@@ -48,7 +42,7 @@ public class StateMachineTests
     [Fact]
     public void TheFirstPassingTransitionWins()
     {
-        Level(() => Scenes.Place(ItemPrefabs.Rope));
+        TestGame.Level(() => Scenes.Place(ItemPrefabs.Rope));
         Player player = TestGame.Find<Player>();
         Host.Run(1);
         List<string> log = Log(player);

@@ -51,6 +51,28 @@ public static class TestGame
         Host.Step();
     }
 
+    /// <summary>
+    /// Boots into example's small test level ("Test", see TestLevel) with place's objects and the player in form.
+    /// </summary>
+    public static void Level(Action place, PlayerState form = PlayerState.Normal)
+    {
+        Boot(() => TestLevel.Register(place));
+        Find<GameInfo>().SetPlayerState(form);
+        Load("Test");
+    }
+
+    /// <summary>
+    /// Steps frames until done holds or seconds of game time have passed; tells whether it holds.
+    /// </summary>
+    public static bool Until(Func<bool> done, float seconds = 3)
+    {
+        for (float t = 0; t < seconds && !done(); t += 0.02f)
+        {
+            Host.Step();
+        }
+        return done();
+    }
+
     public static string Scene => SceneManager.GetActiveScene().name;
 
     public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault();
