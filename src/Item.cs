@@ -26,7 +26,7 @@ public class Item : Entity, IPickupable, IInjectableObject
         soundLibrary.Play(onPickupSound);
 
         // Prevent being picked again
-        Collider collider = GetComponent<Collider>();
+        Collider2D collider = GetComponent<Collider2D>();
         if(collider != null)
         {
             Destroy(collider);

@@ -82,6 +82,25 @@ public class ScoreTests
     }
 
     [Fact]
+    public void ItemsTakenInOneJumpCountOnceEachWithTheStreak()
+    {
+        TestGame.Level(() =>
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                Scenes.Place(ItemPrefabs.Foodcan, -0.3f, 1.1f + i * 0.6f);
+            }
+        });
+        int pickups = 0;
+        TestGame.Find<PickupComponent>().Pickup += _ => pickups++;
+        Host.SetButton("Jump", true);
+        Host.Run(1.5f);
+
+        Assert.Equal(4, pickups);
+        Assert.Equal(30 + 60 + 90 + 120, TestGame.Find<GameInfo>().GetScore());
+    }
+
+    [Fact]
     public void GameInfoRevertsOutsideChangesToLivesAndScore()
     {
         TestGame.Boot();
