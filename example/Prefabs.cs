@@ -167,6 +167,7 @@ public static class Prefabs
         settings.SmallSizeColliderOffset = new Vector2(0, 0.5f);
         settings.BigSizeColliderSize = new Vector2(0.8f, 2);
         settings.BigSizeColliderOffset = new Vector2(0, 1);
+        settings.SpeedToSlide = 3;
         settings.NormalLayer = PlayerLayer;
         settings.ClimbingLayer = ClimbingLayer;
         settings.AnimationsSmall = Animations("Small");

@@ -83,12 +83,17 @@ public class PlayerTests
         Host.Step();
         Assert.Equal(2, collider.size.y);
 
-        ((PlayerSettings)TestGame.Field(player, "settings")).SpeedToSlide = 3;
         Host.SetAxis("Horizontal", -1);
-        Host.Run(0.2f);
+        Host.Run(0.5f);
+        Host.SetAxis("Horizontal", 0);
         Host.SetAxis("Jump", -1);
         Host.Run(0.1f);
         Assert.Equal("Sliding", player.GetStateMachine().CurrentState.Name);
+        float x = player.transform.position.x;
+        Assert.True(TestGame.Until(() => player.GetStateMachine().CurrentState.Name != "Sliding", 1));
+        Assert.True(Mathf.Abs(player.Rigidbody.velocity.x) < 1);
+        Host.Run(0.5f);
+        Assert.InRange(player.transform.position.x, x - 1.5f, x - 0.5f);
     }
 
     [Fact]
@@ -181,12 +186,12 @@ public class PlayerTests
     public void ASlideIntoAnEnemyHurtsTheEnemyInstead()
     {
         Player player = Level(() => Scenes.Place(Prefabs.Kid, 6, 0.5f));
-        ((PlayerSettings)TestGame.Field(player, "settings")).SpeedToSlide = 3;
+        Kid kid = TestGame.Find<Kid>();
         Host.SetAxis("Horizontal", 1);
-        Host.Run(0.3f);
+        Assert.True(TestGame.Until(() => kid.transform.position.x - player.transform.position.x < 1.5f));
         Host.SetAxis("Jump", -1);
 
-        Assert.True(TestGame.Until(() => TestGame.Find<Kid>().GetStateMachine().CurrentState.Name == "Knockout"));
+        Assert.True(TestGame.Until(() => kid.GetStateMachine().CurrentState.Name == "Knockout"));
         Assert.Equal("Sliding", player.GetStateMachine().CurrentState.Name);
         Assert.Equal(30, TestGame.Find<GameInfo>().GetScore());
     }

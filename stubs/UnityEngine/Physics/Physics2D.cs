@@ -16,6 +16,11 @@ namespace UnityEngine
         /// </summary>
         private const float Skin = 0.01f;
 
+        /// <summary>
+        /// The friction of the default 2D material, which applies when neither collider has a material.
+        /// </summary>
+        private const float Friction = 0.4f;
+
         private static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         private static List<Contact> contacts = new List<Contact>();
 
@@ -117,6 +122,12 @@ namespace UnityEngine
                 {
                     touching.Add(contact);
                 }
+            }
+            // Friction: a Dynamic body resting on a collider loses speed along the contact, never past zero.
+            foreach (Rigidbody2D body in touching.Select(c => c.normal.y > 0f ? c.a.Body : c.normal.y < 0f ? c.b.Body : null).Where(b => b != null && b.IsDynamic).Distinct())
+            {
+                float speed = Mathf.Max(Mathf.Abs(body.velocity.x) - Friction * gravity.magnitude * body.gravityScale * dt, 0f);
+                body.velocity = new Vector2(body.velocity.x < 0f ? -speed : speed, body.velocity.y);
             }
             foreach (var (a, b) in triggers)
             {
