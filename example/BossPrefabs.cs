@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using static Prefabs;
@@ -8,10 +6,15 @@ using static Prefabs;
 /// The boss arena as one prefab: the prewarm trigger, the intro trigger with its lock-off wall and
 /// camera target, the boss (inactive until the intro ends) with its weakspot, wings and vomit, the
 /// vomit pool, the chop platforms, a speech bubble and the boss health bar; and the flyer the boss
-/// spawns. Create() after Prefabs.Create() and before the boot.
+/// spawns. The boss's bounds are world positions, set for the arena's place at the end of Level1.
 /// </summary>
 public static class BossPrefabs
 {
+    /// <summary>
+    /// Where Level1 places the arena.
+    /// </summary>
+    public const float ArenaX = 30;
+
     public static GameObject Arena, Virus;
 
     public static void Create()
@@ -21,9 +24,6 @@ public static class BossPrefabs
         Animated(Virus);
         Box(Virus, new Vector2(0.8f, 0.8f), new Vector2(0, 0), true);
         Add<FlyingEnemy>(Virus, "activationRange", 30f, "speed", 3f, "destroyX", 10f);
-        var factory = Services.GetComponent<UtilityFactory>();
-        var definitions = (UtilityFactory.DefinitionPair[])typeof(UtilityFactory).GetField("definitions", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(factory);
-        Host.SetField(factory, "definitions", definitions.Append(new UtilityFactory.DefinitionPair { Type = SpawnableObjects.FlyingVirusEnemy, Prefab = Virus }).ToArray());
 
         Arena = Host.Prefab("BossArena");
         Box(Child(Arena, "PrewarmTrigger", new Vector3(1.5f, 0), typeof(StartBossMusic)), new Vector2(0.5f, 3), new Vector2(0, 1.5f), true);
@@ -32,7 +32,8 @@ public static class BossPrefabs
         Box(lockOff, new Vector2(0.5f, 6), new Vector2(0, 3));
         lockOff.SetActive(false);
         GameObject toEnable = Inactive("IntroDecor", 0);
-        GameObject vomitArea = Child(Arena, "VomitArea", new Vector3(8, 0), typeof(SpriteRenderer), typeof(VomitArea));
+        GameObject vomitArea = Child(Arena, "VomitArea", new Vector3(8, -1), typeof(SpriteRenderer), typeof(VomitArea));
+        Box(vomitArea, new Vector2(4, 1.2f), new Vector2(0, 0.6f), true);
         GameObject bubble = Child(Arena, "Speechbubble", new Vector3(8, 3), typeof(Animator));
         Text(bubble, "Text", Vector3.zero);
         Child(bubble, "Back", Vector3.zero, typeof(SpriteRenderer));
@@ -57,7 +58,7 @@ public static class BossPrefabs
         Add<Boss>(boss, "stateMachineName", "Boss", "activationRange", 30f, "startHealth", 3, "stage2Health", 3,
             "movementComponent", Add<MovementComponent>(boss, "moveMaxSpeed", 1.5f),
             "climbingComponent", Add<ClimbingComponent>(boss, "climbingSpeed", 3f, "horizontalSpeed", 3f),
-            "ceilHeight", 5f, "floorHeight", 0.5f, "bossAreaRangeNegX", 5f, "bossAreaRangePosX", 11f,
+            "ceilHeight", 5f, "floorHeight", 0.5f, "bossAreaRangeNegX", ArenaX + 5, "bossAreaRangePosX", ArenaX + 11,
             "vomit", vomit.GetComponent<SpriteRenderer>(), "vomitOffset", new Vector2(0.5f, 0), "vomitLayerMask", (LayerMask)(1 << GroundLayer),
             "an_Walk", Animation("BossWalk", 2, true), "an_Turn", Animation("BossTurn", 2, false), "an_Hurt", Animation("BossHurt", 2, false),
             "an_Intro", Animation("BossIntro", 2, false), "an_Transform", Animation("BossTransform", 4, false), "an_Fly", Animation("BossFly", 2, true),
@@ -89,7 +90,7 @@ public static class BossPrefabs
         GameObject intro = Child(Arena, "IntroTrigger", new Vector3(3, 0));
         Box(intro, new Vector2(0.5f, 3), new Vector2(0, 1.5f), true);
         Add<BossIntro>(intro, "bossGO", boss, "bossGUI", ui, "cutSceneLenght", 1f, "lockOffColliders", lockOff,
-            "cameraTarget", Child(Arena, "CameraTarget", new Vector3(8, 3)).transform, "toEnable", toEnable);
+            "cameraTarget", Child(Arena, "CameraTarget", new Vector3(8, 3, -10)).transform, "toEnable", toEnable);
     }
 
     private static GameObject Inactive(string name, float x)

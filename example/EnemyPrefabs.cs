@@ -2,14 +2,14 @@ using UnityEngine;
 using static Prefabs;
 
 /// <summary>
-/// The enemies example/'s level lacks: jogger, prepper, tissue enemy, flyer and their thrown object.
+/// The enemies beside the kid: jogger, prepper, tissue enemy, flyer and their thrown object.
 /// </summary>
 public static class EnemyPrefabs
 {
     public static GameObject Jogger, Prepper, Tissue, Flyer, Toss;
 
     /// <summary>
-    /// Builds the enemies; call before the boot, as the factory reads its entries when it wakes.
+    /// Builds the enemies; Prefabs.Create calls it.
     /// </summary>
     public static void Create()
     {
@@ -32,7 +32,8 @@ public static class EnemyPrefabs
             "an_hide", Animation("PrepperHide", 4, false), "an_comeOut", Animation("PrepperComeOut", 2, false));
 
         Tissue = Enemy("TissueEnemy", new Vector2(0.8f, 1), null);
-        Add<TissueEnemy>(Tissue, "activationRange", 15f, "scoreToAdd", 20, "toSpawn", SpawnableObjects.Tissue_Projectile,
+        GameObject head = Child(Tissue, "Head", new Vector3(0, 1, 0));
+        Add<TissueEnemy>(Tissue, "headJumpCollider", Box(head, new Vector2(0.6f, 0.2f), new Vector2(0, 0), true), "activationRange", 15f, "scoreToAdd", 20, "toSpawn", SpawnableObjects.Tissue_Projectile,
             "delayBeforeSpawn", 0.1f, "offset", new Vector3(0, -1, 0),
             "an_Drop", Animation("TissueDrop", 6, false), "an_Death", Animation("TissueDeath", 2, false));
 
@@ -42,9 +43,6 @@ public static class EnemyPrefabs
 
         Toss = Enemy("Toss", new Vector2(0.4f, 0.4f), RigidbodyType2D.Dynamic);
         Add<KillableProjectile>(Toss, "useActivationRange", false);
-
-        TestLevel.Define(SpawnableObjects.Prepper_Projectile, Toss);
-        TestLevel.Define(SpawnableObjects.Tissue_Projectile, Toss);
     }
 
     private static GameObject Enemy(string name, Vector2 size, RigidbodyType2D? body)

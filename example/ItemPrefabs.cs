@@ -2,7 +2,7 @@ using UnityEngine;
 using static Prefabs;
 
 /// <summary>
-/// Parts example/'s level lacks: a food can giving score with a bubble effect, a one-up, the suit,
+/// Items and level parts beside the face mask: a food can giving score with a bubble effect, a one-up, the suit,
 /// a climbable rope, a barrier the player's bullets remove and a solid crate.
 /// </summary>
 public static class ItemPrefabs
@@ -10,13 +10,12 @@ public static class ItemPrefabs
     public static GameObject Foodcan, OneUp, Suit, Bubbles, Rope, Barrier, Crate;
 
     /// <summary>
-    /// Builds them; call before the boot, as the factory reads its entries when it wakes.
+    /// Builds them; Prefabs.Create calls it.
     /// </summary>
     public static void Create()
     {
         Bubbles = Host.Prefab("Bubbles", null, typeof(ParticleSystem));
         Add<Selfdestruct>(Bubbles, "destructAfterSeconds", 1f);
-        TestLevel.Define(SpawnableObjects.BubbleEffect, Bubbles);
 
         Foodcan = Item("Foodcan");
         Add<ScoreGivingItem>(Foodcan, "pickup", PickupObject.Foodcan, "scoreAmount", 10, "effectOnDestroy", SpawnableObjects.BubbleEffect);

@@ -24,12 +24,4 @@ public static class LeaderboardPrefabs
             "returnToMenuParent", returnToMenu, "leaderboardParent", Prefabs.Child(Leaderboard, "Rows", new Vector3(960, 600), typeof(RectTransform)).transform,
             "leaderboardElementPrefab", Row, "menuSceneName", "MainMenu", "infoText", Prefabs.Text(Leaderboard, "Info", new Vector3(960, 600)));
     }
-
-    /// <summary>
-    /// The leaderboard build scene's objects.
-    /// </summary>
-    public static void Scene()
-    {
-        Scenes.Place(Leaderboard);
-    }
 }

@@ -19,11 +19,11 @@ public static class Prefabs
 
     public static GameObject Services, Cheats, EmptyMode, LevelMode, Player, Camera, Kid, Facemask, Checkpoint;
     public static GameObject Floor, LevelUI, PauseMenu, ScoreDisplay, FlyingTime, DeathEffect, Projectile;
-    public static GameObject Menu, Intro, GameOver;
+    public static GameObject Menu, Intro, Outro, GameOver;
     public static AudioMixer Mixer;
 
     /// <summary>
-    /// Builds every prefab and registers the Resources assets; the leaderboard URLs point at baseUrl.
+    /// Builds every prefab set and registers the Resources assets; the leaderboard URLs point at leaderboardUrl.
     /// </summary>
     public static void Create(string leaderboardUrl = "http://127.0.0.1:5080/")
     {
@@ -34,13 +34,18 @@ public static class Prefabs
         Mixer = new AudioMixer { name = "Mixer" };
         CreateLevelParts();
         CreatePlayer();
+        EnemyPrefabs.Create();
+        ItemPrefabs.Create();
+        WorldPrefabs.Create();
+        BossPrefabs.Create();
+        LeaderboardPrefabs.Create();
         CreateServices(leaderboardUrl);
         CreateScreens();
 
         EmptyMode = Host.Prefab("EmptyGameMode", null, typeof(EmptyGameMode));
         LevelMode = Host.Prefab("LevelGameMode");
         Add<LevelGameMode>(LevelMode, "playerPrefab", Player, "cameraPrefab", Camera, "levelPrefabs", new GameObject[0],
-            "timerDuration", 100f, "gameOverScene", "GameOver", "nextScene", "MainMenu", "scoreDisplayerPrefab", ScoreDisplay);
+            "timerDuration", 100f, "gameOverScene", "GameOver", "nextScene", "Outro", "scoreDisplayerPrefab", ScoreDisplay);
 
         var info = ScriptableObject.CreateInstance<GameInstanceInfo>();
         info.GameInstanceTypeName = "CovidGameInstance";
@@ -49,11 +54,11 @@ public static class Prefabs
         Host.Asset("Core/GameInstanceInfo", info);
         Host.Asset("Core/GameInstanceObjects/Services", Services);
         Host.Asset("Core/GameInstanceObjects/Cheats", Cheats);
-        foreach (string scene in new[] { "MainMenu", "Intro", "Level1", "GameOver", "Leaderboard", "Boss" })
+        foreach (string scene in new[] { "MainMenu", "Intro", "Level1", "Outro", "Leaderboard", "GameOver" })
         {
             var sceneInfo = ScriptableObject.CreateInstance<SceneInfo>();
             sceneInfo.SceneName = scene;
-            sceneInfo.GameMode = scene.StartsWith("Level") || scene == "Boss" ? LevelMode : EmptyMode;
+            sceneInfo.GameMode = scene.StartsWith("Level") ? LevelMode : EmptyMode;
             Host.Asset("Core/SceneInfos/" + scene, sceneInfo);
         }
     }
@@ -185,6 +190,8 @@ public static class Prefabs
         capsule.size = settings.SmallSizeColliderSize;
         capsule.offset = settings.SmallSizeColliderOffset;
         GameObject burst = Child(Player, "Burst", new Vector3(0, 0.5f, 0), typeof(ParticleSystem));
+        GameObject splash = Child(Player, "Splash", Vector3.zero, typeof(ParticleSystem), typeof(ParticleSystemRenderer));
+        Add<ParticleEffectComponent>(Player, "particleSystem", splash.GetComponent<ParticleSystem>(), "particleSystemRenderer", splash.GetComponent<ParticleSystemRenderer>());
         GameObject muzzle = Child(Player, "Muzzle", new Vector3(0.6f, 1, 0));
         GameObject aim = Child(Player, "Aim", new Vector3(1.6f, 1, 0));
         int ground = 1 << GroundLayer | 1 << PlatformLayer;
@@ -289,6 +296,10 @@ public static class Prefabs
             new UtilityFactory.DefinitionPair { Type = SpawnableObjects.Player_Projectle, Prefab = Projectile },
             new UtilityFactory.DefinitionPair { Type = SpawnableObjects.UI_FlyingTime, Prefab = FlyingTime },
             new UtilityFactory.DefinitionPair { Type = SpawnableObjects.Death_PS, Prefab = DeathEffect },
+            new UtilityFactory.DefinitionPair { Type = SpawnableObjects.Prepper_Projectile, Prefab = EnemyPrefabs.Toss },
+            new UtilityFactory.DefinitionPair { Type = SpawnableObjects.Tissue_Projectile, Prefab = EnemyPrefabs.Toss },
+            new UtilityFactory.DefinitionPair { Type = SpawnableObjects.BubbleEffect, Prefab = ItemPrefabs.Bubbles },
+            new UtilityFactory.DefinitionPair { Type = SpawnableObjects.FlyingVirusEnemy, Prefab = BossPrefabs.Virus },
         });
         var database = Add<DatabaseComunicator>(Services);
         database.addScoreURL = leaderboardUrl + "addscore?";
@@ -319,17 +330,30 @@ public static class Prefabs
             "englishButton", Child(bar, "English", Vector3.zero, typeof(Button)).GetComponent<Button>());
 
         Intro = Host.Prefab("Intro");
-        var slides = new System.Collections.Generic.List<GameObject>();
-        for (int i = 0; i < 2; i++)
-        {
-            GameObject slide = Child(Intro, "Slide" + i, Vector3.zero, typeof(RectTransform), typeof(Image));
-            Text(slide, "Text", Vector3.zero);
-            slides.Add(slide);
-        }
-        Add<IntroCutsceneHandler>(Intro, "slides", slides, "cotinueButton", Child(Intro, "Continue", Vector3.zero, typeof(Button)),
+        Add<IntroCutsceneHandler>(Intro, "slides", Slides(Intro), "cotinueButton", Child(Intro, "Continue", Vector3.zero, typeof(Button)),
             "sceneToLoad", "Level1", "fadeDuration", 0.2f, "startTimer", true);
+
+        Outro = Host.Prefab("Outro", null, typeof(PlayOutroMusic));
+        Add<IntroCutsceneHandler>(Outro, "slides", Slides(Outro), "cotinueButton", Child(Outro, "Continue", Vector3.zero, typeof(Button)),
+            "sceneToLoad", "Leaderboard", "fadeDuration", 0.2f);
+        Add<LoadSceneAfterTime>(Outro, "SceneToLoad", "Leaderboard", "DelaybeforeLoading", 30f);
 
         GameOver = Host.Prefab("GameOver");
         Add<GameOverHandler>(GameOver, "sceneName", "MainMenu", "quitButton", Child(GameOver, "Quit", Vector3.zero, typeof(Button)));
+    }
+
+    /// <summary>
+    /// Two slides of a screen, each a picture with a text.
+    /// </summary>
+    private static System.Collections.Generic.List<GameObject> Slides(GameObject screen)
+    {
+        var slides = new System.Collections.Generic.List<GameObject>();
+        for (int i = 0; i < 2; i++)
+        {
+            GameObject slide = Child(screen, "Slide" + i, Vector3.zero, typeof(RectTransform), typeof(Image));
+            Text(slide, "Text", Vector3.zero);
+            slides.Add(slide);
+        }
+        return slides;
     }
 }

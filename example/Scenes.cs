@@ -10,6 +10,8 @@ public static class Scenes
         Host.Scene("Assets/Scenes/MainMenu.unity", MainMenu);
         Host.Scene("Assets/Scenes/Intro.unity", Intro);
         Host.Scene("Assets/Scenes/Level1.unity", Level1);
+        Host.Scene("Assets/Scenes/Outro.unity", Outro);
+        Host.Scene("Assets/Scenes/Leaderboard.unity", Leaderboard);
         Host.Scene("Assets/Scenes/GameOver.unity", GameOver);
     }
 
@@ -18,9 +20,15 @@ public static class Scenes
         return Object.Instantiate(prefab, new Vector3(x, y, 0), Quaternion.identity);
     }
 
+    /// <summary>
+    /// The menu, and two demo players running over a floor behind it.
+    /// </summary>
     public static void MainMenu()
     {
         Place(Prefabs.Menu);
+        Place(Prefabs.Floor);
+        Place(WorldPrefabs.DemoPlayer, -6);
+        Place(WorldPrefabs.DemoPlayer, 2);
     }
 
     public static void Intro()
@@ -30,7 +38,7 @@ public static class Scenes
 
     /// <summary>
     /// A floor, a start checkpoint, a kid walking toward the player, a face mask, a second
-    /// checkpoint, the level UI and the pause menu.
+    /// checkpoint, the level UI and the pause menu; the boss arena at the level's end.
     /// </summary>
     public static void Level1()
     {
@@ -41,6 +49,17 @@ public static class Scenes
         Place(Prefabs.Checkpoint, 14);
         Place(Prefabs.LevelUI);
         Place(Prefabs.PauseMenu);
+        Place(BossPrefabs.Arena, BossPrefabs.ArenaX);
+    }
+
+    public static void Outro()
+    {
+        Place(Prefabs.Outro);
+    }
+
+    public static void Leaderboard()
+    {
+        Place(LeaderboardPrefabs.Leaderboard);
     }
 
     public static void GameOver()

@@ -4,7 +4,7 @@ using UnityEngine;
 
 /// <summary>
 /// Prefabs of the level's blocks and world objects and of the main menu's demo player, built with
-/// Prefabs' helpers; Create() after Prefabs.Create().
+/// Prefabs' helpers; Prefabs.Create calls it.
 /// </summary>
 public static class WorldPrefabs
 {
@@ -25,7 +25,7 @@ public static class WorldPrefabs
         Prefabs.Add<LoadSceneBlock>(LoadSceneBlock);
 
         CameraTarget = Trigger("CutsceneTrigger", new Vector2(1, 3));
-        Prefabs.Add<CutsceneTrigger>(CameraTarget, "targetPos", Prefabs.Child(CameraTarget, "Target", new Vector3(3, 4)).transform);
+        Prefabs.Add<CutsceneTrigger>(CameraTarget, "targetPos", Prefabs.Child(CameraTarget, "Target", new Vector3(3, 4, -10)).transform);
         CameraMin = Host.Prefab("CameraMin", null, typeof(CameraMinDefiner));
         Prefabs.Child(CameraMin, "Left", new Vector3(-10, -12));
         Prefabs.Child(CameraMin, "Right", new Vector3(10, -8));

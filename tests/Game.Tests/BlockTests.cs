@@ -10,16 +10,12 @@ public class BlockTests
 {
     private static void Level(Action build)
     {
-        TestGame.Boot(() =>
+        TestGame.Boot(() => TestLevel.Scene(() =>
         {
-            WorldPrefabs.Create();
-            Host.Scene("Assets/Scenes/Boss.unity", () =>
-            {
-                Scenes.Place(Prefabs.Floor, 20);
-                build();
-            });
-        });
-        TestGame.Load("Boss");
+            Scenes.Place(Prefabs.Floor, 20);
+            build();
+        }));
+        TestGame.Load("Test");
     }
 
     private static void Jump()
@@ -62,11 +58,11 @@ public class BlockTests
         Host.Run(1);
         Host.SetAxis("Horizontal", 0);
         Assert.Equal(-1.1f, player.transform.position.x, 1);
-        Assert.Equal("Boss", TestGame.Scene);
+        Assert.Equal("Test", TestGame.Scene);
         Jump();
         Assert.Equal(-7.1f, player.transform.position.x, 1);
         Jump();
 
-        Assert.Equal("MainMenu", TestGame.Scene);
+        Assert.Equal("Outro", TestGame.Scene);
     }
 }

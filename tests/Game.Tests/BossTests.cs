@@ -6,21 +6,18 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// J26: the boss fight from its intro to the next scene.
+/// J26: the boss fight at the end of Level1, from its intro to the next scene.
 /// </summary>
 public class BossTests
 {
-    private static GameInfo Arena(PlayerState state, bool firstVisit)
+    private const float Arena = BossPrefabs.ArenaX;
+
+    /// <summary>
+    /// Level1 from its second checkpoint, before the arena.
+    /// </summary>
+    private static GameInfo Level(PlayerState state, bool firstVisit)
     {
-        TestGame.Boot(() =>
-        {
-            BossPrefabs.Create();
-            Host.Scene("Assets/Scenes/Boss.unity", () =>
-            {
-                Scenes.Place(Prefabs.Floor, 20);
-                Scenes.Place(BossPrefabs.Arena);
-            });
-        });
+        TestGame.Boot();
         GameInfo info = TestGame.Find<GameInfo>();
         info.StartTimer(100);
         info.SetPlayerState(state);
@@ -28,7 +25,7 @@ public class BossTests
         {
             info.StartedBoss();
         }
-        TestGame.Load("Boss");
+        TestGame.Load("Level1", 1);
         return info;
     }
 
@@ -39,12 +36,12 @@ public class BossTests
     private static HashSet<string> Fight(Player player, Boss boss)
     {
         var seen = new HashSet<string>();
-        for (int i = 0; i < 2000 && TestGame.Scene == "Boss"; i++)
+        for (int i = 0; i < 2000 && TestGame.Scene == "Level1"; i++)
         {
             float dx = boss.transform.position.x - player.transform.position.x;
             bool stage1 = boss.gameObject.layer == Prefabs.EnemyLayer;
             Host.SetButton("Jump", stage1 && Mathf.Abs(dx) > 1.3f && Mathf.Abs(dx) < 1.7f && boss.Rigidbody.velocity.x * dx < 0);
-            Host.SetAxis("Horizontal", stage1 ? (player.transform.position.x < 7 ? 1 : 0) : Mathf.Abs(dx) > 0.3f ? Math.Sign(dx) : 0);
+            Host.SetAxis("Horizontal", stage1 ? (player.transform.position.x < Arena + 7 ? 1 : 0) : Mathf.Abs(dx) > 0.3f ? Math.Sign(dx) : 0);
             seen.Add(boss.GetStateMachine().CurrentState.Name);
             if (TestGame.Find<FlyingEnemy>() != null)
             {
@@ -58,33 +55,33 @@ public class BossTests
     [Fact]
     public void IntroLocksThePlayerThenTheBossIsStompedTransformedHitOnItsWeakspotAndDies()
     {
-        GameInfo info = Arena(PlayerState.ABCSuit, true);
+        GameInfo info = Level(PlayerState.ABCSuit, true);
         MusicPlayer music = TestGame.Find<MusicPlayer>();
         Player player = TestGame.Find<Player>();
 
         Host.SetAxis("Horizontal", 1);
-        Host.Run(0.4f);
-        Assert.Equal(MusicPlayer.State.BossPrewarm, music.GetState());
-        Host.Run(0.6f);
-        Assert.Equal(MusicPlayer.State.Boss, music.GetState());
-        Assert.InRange(player.transform.position.x, 2.5f, 3.2f);
-        Assert.Equal(new Vector3(8, 3, 0), TestGame.Find<CameraBehaviour>().transform.position);
+        Assert.True(TestGame.Until(() => music.GetState() == MusicPlayer.State.BossPrewarm, 5));
+        Assert.True(TestGame.Until(() => music.GetState() == MusicPlayer.State.Boss, 1));
+        Host.Run(0.3f);
+        Assert.InRange(player.transform.position.x, Arena + 2.5f, Arena + 3.2f);
+        Assert.Equal(new Vector3(Arena + 8, 3, -10), TestGame.Find<CameraBehaviour>().transform.position);
         Assert.Null(TestGame.Find<Boss>());
-        Host.Run(0.7f);
+        Assert.True(TestGame.Until(() => TestGame.Find<Boss>() != null, 1));
+        Host.Step();
         Boss boss = TestGame.Find<Boss>();
         Assert.NotNull(TestGame.Find<BossUIHandler>());
         float timeLeft = info.GetTimeLeft();
         HashSet<string> seen = Fight(player, boss);
 
         Assert.Subset(seen, new HashSet<string> { "S1 Walk", "S1 Turn", "S1 Hurt", "S2 Intro", "S2 Fly Up", "S2 Flomiting", "S2 Fly Down", "S2 Flexing", "S2 Chop", "Flyer", "Death" });
-        Assert.Equal("MainMenu", TestGame.Scene);
+        Assert.Equal("Outro", TestGame.Scene);
         Assert.Equal((int)timeLeft * 3 + 3 * 10 * 3, info.GetScore());
     }
 
     [Fact]
     public void LaterVisitFightsAtOnceAndOnlyThePlayerHurtsStageOneOnlyTheWeakspotStageTwo()
     {
-        GameInfo info = Arena(PlayerState.Normal, false);
+        GameInfo info = Level(PlayerState.Normal, false);
         Boss boss = TestGame.Find<Boss>();
         GameObject player = TestGame.Find<Player>().gameObject;
         Transform bar = ((GameObject)TestGame.Field(TestGame.Find<BossUIHandler>(), "layoutGroup")).transform;
@@ -120,9 +117,9 @@ public class BossTests
     [Theory]
     [InlineData(PlayerState.Normal, true)]
     [InlineData(PlayerState.ABCSuit, false)]
-    public void VomitFillsThePoolAndSpawnsAnEnemyUnlessThePlayerWearsTheSuit(PlayerState state, bool spawns)
+    public void VomitFillsThePoolSpawnsAnEnemyUnlessThePlayerWearsTheSuitAndColoursWhoStandsInIt(PlayerState state, bool spawns)
     {
-        Arena(state, false);
+        Level(state, false);
         Boss boss = TestGame.Find<Boss>();
         SpriteRenderer pool = TestGame.Find<VomitArea>().GetComponent<SpriteRenderer>();
         Host.Run(0.5f);
@@ -135,6 +132,15 @@ public class BossTests
         Host.Run(6);
 
         Assert.True(pool.size.y > filled);
-        Assert.Equal(spawns, TestGame.Find<Kid>() != null);
+        Assert.Equal(spawns, UnityEngine.Object.FindObjectsOfType<Kid>().Any(k => k.transform.position.x > Arena));
+
+        Player player = TestGame.Find<Player>();
+        var splash = (ParticleSystem)TestGame.Field(player.GetComponent<ParticleEffectComponent>(), "particleSystem");
+        Assert.False(splash.isPlaying);
+        player.SetPosition(pool.transform.position + Vector3.up);
+        Host.Step();
+        Host.Step();
+        Assert.True(splash.isPlaying);
+        Assert.Equal(Color.green, splash.GetComponent<ParticleSystemRenderer>().material.color);
     }
 }

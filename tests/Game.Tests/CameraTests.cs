@@ -8,18 +8,14 @@ public class CameraTests
 {
     private static (Transform player, Transform camera) Level(float floorY)
     {
-        TestGame.Boot(() =>
+        TestGame.Boot(() => TestLevel.Scene(() =>
         {
-            WorldPrefabs.Create();
-            Host.Scene("Assets/Scenes/Boss.unity", () =>
-            {
-                Scenes.Place(Prefabs.Floor, 20, floorY);
-                Scenes.Place(WorldPrefabs.CameraTarget, 8, floorY);
-                Scenes.Place(WorldPrefabs.CameraMin);
-                Scenes.Place(WorldPrefabs.Follower);
-            });
-        });
-        TestGame.Load("Boss");
+            Scenes.Place(Prefabs.Floor, 20, floorY);
+            Scenes.Place(WorldPrefabs.CameraTarget, 8, floorY);
+            Scenes.Place(WorldPrefabs.CameraMin);
+            Scenes.Place(WorldPrefabs.Follower);
+        }));
+        TestGame.Load("Test");
         return (TestGame.Find<Player>().transform, TestGame.Find<CameraBehaviour>().transform);
     }
 
@@ -37,7 +33,7 @@ public class CameraTests
         Assert.InRange(camera.position.y, -0.1f, 0.1f);
         Assert.InRange(player.position.x - camera.position.x, 1, 2);
         Host.Run(1.5f);
-        Assert.Equal(new Vector3(11, 4, 0), camera.position);
+        Assert.Equal(new Vector3(11, 4, -10), camera.position);
         Assert.Equal(player.position + new Vector3(0, 2), TestGame.Find<FollowPlayer>().transform.position);
 
         TestGame.Find<CameraBehaviour>().StartShake(0.2f, 10);

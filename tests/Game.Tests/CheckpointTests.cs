@@ -9,7 +9,7 @@ public class CheckpointTests
 {
     private static GameInfo Level()
     {
-        TestGame.Boot(() => Host.Scene("Assets/Scenes/Boss.unity", () =>
+        TestGame.Boot(() => TestLevel.Scene(() =>
         {
             Scenes.Place(Prefabs.Floor, 20);
             Scenes.Place(Prefabs.Checkpoint, 0);
@@ -18,7 +18,7 @@ public class CheckpointTests
         }));
         GameInfo info = TestGame.Find<GameInfo>();
         info.StartTimer(100);
-        TestGame.Load("Boss");
+        TestGame.Load("Test");
         return info;
     }
 

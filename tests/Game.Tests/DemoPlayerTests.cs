@@ -9,17 +9,9 @@ public class DemoPlayerTests
     [Fact]
     public void WalksAlongItsCurveAndJumpsOncePerLoopInItsRandomForm()
     {
-        TestGame.Boot(() =>
-        {
-            WorldPrefabs.Create();
-            Host.Scene("Assets/Scenes/Leaderboard.unity", () =>
-            {
-                Scenes.Place(Prefabs.Floor, 20);
-                Scenes.Place(WorldPrefabs.DemoPlayer);
-            });
-        });
-        TestGame.Load("Leaderboard");
+        TestGame.Boot();
         SimplePlayerAI demo = TestGame.Find<SimplePlayerAI>();
+        float start = demo.transform.position.x;
 
         int jumps = 0;
         float farthest = 0;
@@ -28,12 +20,12 @@ public class DemoPlayerTests
             float before = demo.Rigidbody.velocity.y;
             Host.Step();
             jumps += demo.Rigidbody.velocity.y > 5 && before < 1 ? 1 : 0;
-            farthest = Mathf.Max(farthest, demo.transform.position.x);
+            farthest = Mathf.Max(farthest, demo.transform.position.x - start);
         }
 
         Assert.Equal(2, jumps);
         Assert.InRange(farthest, 4, 5);
-        Assert.InRange(demo.transform.position.x, -0.5f, 1);
+        Assert.InRange(demo.transform.position.x - start, -0.5f, 1);
         Assert.Equal(0, demo.transform.position.y, 1);
         string form = new[] { "Small", "Big", "Suit" }[(int)demo.GetPlayerState()];
         Assert.StartsWith(form, demo.SpriteAnimator.Animation.SpriteAnimation.name);

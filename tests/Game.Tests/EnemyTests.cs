@@ -80,6 +80,21 @@ public class EnemyTests
     }
 
     [Fact]
+    public void LandingOnTheTissueEnemyKillsItWithItsScoreAndBouncesThePlayer()
+    {
+        TestGame.Level(() => Scenes.Place(EnemyPrefabs.Tissue, 2.5f, 0.5f));
+        Player player = TestGame.Find<Player>();
+        Host.SetButton("Jump", true);
+        Host.SetAxis("Horizontal", 1);
+
+        Assert.True(TestGame.Until(() => TestGame.Find<TissueEnemy>().GetStateMachine().CurrentState.Name == "Death", 1));
+        Assert.True(player.Rigidbody.velocity.y > 5);
+        Assert.Equal(PlayerState.Normal, player.GetPlayerState());
+        Assert.True(TestGame.Until(() => TestGame.Find<TissueEnemy>() == null));
+        Assert.Equal(60, TestGame.Find<GameInfo>().GetScore());
+    }
+
+    [Fact]
     public void FlyerHurtsOnceInPassingAndGoesBehindThePlayer()
     {
         TestGame.Level(() => Scenes.Place(EnemyPrefabs.Flyer, 6, 0.5f), PlayerState.ABCSuit);

@@ -90,11 +90,7 @@ public class LeaderboardTests
     /// </summary>
     private static LeaderboardSceneHandler Board(string url, int score)
     {
-        TestGame.Boot(() =>
-        {
-            LeaderboardPrefabs.Create();
-            Host.Scene("Assets/Scenes/Leaderboard.unity", LeaderboardPrefabs.Scene);
-        }, url);
+        TestGame.Boot(null, url);
         TestGame.Find<GameInfo>().AddScore(score);
         TestGame.Load("Leaderboard");
         LeaderboardSceneHandler handler = TestGame.Find<LeaderboardSceneHandler>();

@@ -41,11 +41,11 @@ public class LevelUITests
     [InlineData(29.75f, false)]
     public void TimePressureStartsOnlyOnCrossingTheThresholdAndEndsWhenTimeIsAdded(float start, bool crosses)
     {
-        TestGame.Boot(() => Host.Scene("Assets/Scenes/Boss.unity", () => Scenes.Place(Prefabs.LevelUI)));
+        TestGame.Boot(() => TestLevel.Scene(() => Scenes.Place(Prefabs.LevelUI)));
         GameInfo info = TestGame.Find<GameInfo>();
         MusicPlayer music = TestGame.Find<MusicPlayer>();
         info.StartTimer(start);
-        TestGame.Load("Boss");
+        TestGame.Load("Test");
         Host.Run(1);
 
         Assert.Equal(crosses ? MusicPlayer.State.Double : MusicPlayer.State.Normal, music.GetState());

@@ -109,19 +109,14 @@ public class MenuTests
     [Fact]
     public void OutroEntersOutroMusicAndLoadsItsSceneAfterTheDelay()
     {
-        TestGame.Boot(() => Host.Scene("Assets/Scenes/Outro.unity", () =>
-        {
-            var outro = new GameObject("Outro", typeof(PlayOutroMusic), typeof(LoadSceneAfterTime)).GetComponent<LoadSceneAfterTime>();
-            outro.DelaybeforeLoading = 1;
-            outro.SceneToLoad = "GameOver";
-        }));
+        TestGame.Boot();
         TestGame.Load("Outro");
 
         Assert.Equal(MusicPlayer.State.Outro, TestGame.Find<MusicPlayer>().GetState());
-        Host.Run(0.9f);
+        Host.Run(29.9f);
         Assert.Equal("Outro", TestGame.Scene);
         Host.Run(0.2f);
-        Assert.Equal("GameOver", TestGame.Scene);
+        Assert.Equal("Leaderboard", TestGame.Scene);
     }
 
     [Fact]

@@ -12,17 +12,13 @@ public class WorldTests
 {
     private static Player Level(Action build, PlayerState state = PlayerState.Normal)
     {
-        TestGame.Boot(() =>
+        TestGame.Boot(() => TestLevel.Scene(() =>
         {
-            WorldPrefabs.Create();
-            Host.Scene("Assets/Scenes/Boss.unity", () =>
-            {
-                Scenes.Place(Prefabs.Floor, 20);
-                build();
-            });
-        });
+            Scenes.Place(Prefabs.Floor, 20);
+            build();
+        }));
         TestGame.Find<GameInfo>().SetPlayerState(state);
-        TestGame.Load("Boss");
+        TestGame.Load("Test");
         return TestGame.Find<Player>();
     }
 
