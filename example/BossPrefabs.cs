@@ -7,6 +7,9 @@ using static Prefabs;
 /// camera target, the boss (inactive until the intro ends) with its weakspot, wings and vomit, the
 /// vomit pool, the chop platforms, a speech bubble and the boss health bar; and the flyer the boss
 /// spawns. The boss's bounds are world positions, set for the arena's place at the end of Level1.
+/// The intro trigger is active only while the player is in the arena, right of the lock-off wall:
+/// BossIntro's Start records the visit and, on a later one, starts the fight at once, so it must
+/// not start with the level.
 /// </summary>
 public static class BossPrefabs
 {
@@ -87,7 +90,11 @@ public static class BossPrefabs
             "lostHealthSprite", Art("HealthLost"), "layoutGroup", bar);
         ui.SetActive(false);
 
-        GameObject intro = Child(Arena, "IntroTrigger", new Vector3(3, 0));
+        GameObject section = Inactive("IntroSection", 0);
+        GameObject zone = Child(Arena, "IntroZone", new Vector3(2.5f, 0));
+        Box(zone, new Vector2(11.5f, 20), new Vector2(5.75f, 10), true);
+        Add<EnableOnPlayerTrigger>(zone, "toEnable", section);
+        GameObject intro = Child(section, "IntroTrigger", new Vector3(3, 0));
         Box(intro, new Vector2(0.5f, 3), new Vector2(0, 1.5f), true);
         Add<BossIntro>(intro, "bossGO", boss, "bossGUI", ui, "cutSceneLenght", 1f, "lockOffColliders", lockOff,
             "cameraTarget", Child(Arena, "CameraTarget", new Vector3(8, 3, -10)).transform, "toEnable", toEnable);

@@ -13,7 +13,8 @@ public class BossTests
     private const float Arena = BossPrefabs.ArenaX;
 
     /// <summary>
-    /// Level1 from its second checkpoint, before the arena.
+    /// Level1 from its second checkpoint, before the arena; on a later visit the fight starts only
+    /// once the player walks in.
     /// </summary>
     private static GameInfo Level(PlayerState state, bool firstVisit)
     {
@@ -26,6 +27,15 @@ public class BossTests
             info.StartedBoss();
         }
         TestGame.Load("Level1", 1);
+        if (!firstVisit)
+        {
+            Host.Run(0.5f);
+            Assert.Null(TestGame.Find<Boss>());
+            Host.SetAxis("Horizontal", 1);
+            Assert.True(TestGame.Until(() => TestGame.Find<Boss>() != null, 5));
+            Host.SetAxis("Horizontal", 0);
+            Host.Step();
+        }
         return info;
     }
 
