@@ -33,7 +33,8 @@ public static class EnemyPrefabs
 
         Tissue = Enemy("TissueEnemy", new Vector2(0.8f, 1), null);
         GameObject head = Child(Tissue, "Head", new Vector3(0, 1, 0));
-        Add<TissueEnemy>(Tissue, "headJumpCollider", Box(head, new Vector2(0.6f, 0.2f), new Vector2(0, 0), true), "activationRange", 15f, "scoreToAdd", 20, "toSpawn", SpawnableObjects.Tissue_Projectile,
+        Add<TissueEnemy>(Tissue, "headJumpCollider", Box(head, new Vector2(0.6f, 0.2f), new Vector2(0, 0), true),
+            "activationRange", 15f, "scoreToAdd", 20, "toSpawn", SpawnableObjects.Tissue_Projectile,
             "delayBeforeSpawn", 0.1f, "offset", new Vector3(0, -1, 0),
             "an_Drop", Animation("TissueDrop", 6, false), "an_Death", Animation("TissueDeath", 2, false));
 

@@ -2,8 +2,8 @@ using UnityEngine;
 using static Prefabs;
 
 /// <summary>
-/// Items and level parts beside the face mask: a food can giving score with a bubble effect, a one-up, the suit,
-/// a climbable rope, a barrier the player's bullets remove and a solid crate.
+/// Items and level parts beside the face mask: a food can giving score with a bubble effect, a
+/// one-up, the suit, a climbable rope, a barrier the player's bullets remove and a solid crate.
 /// </summary>
 public static class ItemPrefabs
 {
