@@ -30,7 +30,7 @@ public static class BossPrefabs
 
         Arena = Host.Prefab("BossArena");
         Box(Child(Arena, "PrewarmTrigger", new Vector3(1.5f, 0), typeof(StartBossMusic)), new Vector2(0.5f, 3), new Vector2(0, 1.5f), true);
-        GameObject lockOff = Child(Arena, "LockOff", new Vector3(2, 0));
+        GameObject lockOff = Child(Arena, "LockOff", new Vector3(1, 0));
         lockOff.layer = GroundLayer;
         Box(lockOff, new Vector2(0.5f, 6), new Vector2(0, 3));
         lockOff.SetActive(false);

@@ -14,7 +14,7 @@ public class BossTests
 
     /// <summary>
     /// Level1 from its second checkpoint, before the arena; on a later visit the fight starts only
-    /// once the player walks in.
+    /// once the player walks in, and the player stays free to move.
     /// </summary>
     private static GameInfo Level(PlayerState state, bool firstVisit)
     {
@@ -35,6 +35,13 @@ public class BossTests
             Assert.True(TestGame.Until(() => TestGame.Find<Boss>() != null, 5));
             Host.SetAxis("Horizontal", 0);
             Host.Step();
+            Player player = TestGame.Find<Player>();
+            Assert.Equal(PlayerLockedState.None, TestGame.Field(player, "lockedState"));
+            float x = player.transform.position.x;
+            Host.SetAxis("Horizontal", -1);
+            Host.Run(0.3f);
+            Host.SetAxis("Horizontal", 0);
+            Assert.True(player.transform.position.x < x - 0.5f);
         }
         return info;
     }
