@@ -41,6 +41,11 @@ public class CheatsGUI : MonoBehaviour, IInjectableObject
         }
     }
 
+    private void OnDestroy()
+    {
+        SceneManager.activeSceneChanged -= OnSceneChanged;
+    }
+
     private static string NameFromIndex(int BuildIndex)
     {
         string path = UnityEngine.SceneManagement.SceneUtility.GetScenePathByBuildIndex(BuildIndex);

@@ -96,10 +96,8 @@ public class DependencyInjector : IDependencyInjector
         {
             Type injectableKvp = kvp.Key;
             object injectionObj = kvp.Value;
-            // Checks whether the registered key type accepts the property type, not whether the
-            // registered object fits the property; the object must still be assignable to the
-            // property or SetValue throws.
-            if (injectableKvp.IsAssignableFrom(t))
+            // The registered key type must fit the property's type.
+            if (t.IsAssignableFrom(injectableKvp))
             {
                 propertyInfo.SetValue(component, injectionObj);
                 return true;

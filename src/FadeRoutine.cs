@@ -38,20 +38,20 @@ public class FadeRoutine : IEnumerator
 
     public bool MoveNext()
     {
-        // The last opacity step is not applied, so the final alpha stays one frame short of the
-        // target.
-        if (OpacityReached())
-        {
-            return false;
-        }
-
         foreach (Graphic g in targets)
         {
             g.color = new Color(g.color.r, g.color.g, g.color.b, opacity / 255);
         }
 
+        // The target itself is written before the fade ends.
+        if (OpacityReached())
+        {
+            return false;
+        }
+
         // Covers the full 0 to 255 range in fadeDuration seconds; with 0.5 that is 510 per second.
         opacity += 255 * Time.deltaTime / fadeDuration * direction;
+        opacity = direction > 0 ? Mathf.Min(opacity, opacityTarget) : Mathf.Max(opacity, opacityTarget);
         return true;
     }
 

@@ -278,6 +278,7 @@ public class AlterationSafeInt
     public AlterationSafeInt(int password)
     {
         this.password = password;
+        Set(0);
     }
     public void Set(int value)
     {

@@ -964,7 +964,7 @@ public abstract class PlayerBase : Entity, IPlayer, IDamagable, IJumpoffTrigger,
         yield return new WaitForSeconds(time);
 
         // Enable back collision
-        gameObject.layer = 10;
+        gameObject.layer = stateMachine.CurrentState.Name == "Climbing" ? settings.ClimbingLayer : settings.NormalLayer;
     }
 
     /// <summary>

@@ -50,11 +50,10 @@ public class ScoreboardPackage
     {
         receivedTop = true;
 
-        topResults = new ScoreboardElement[10];
         var split = result.Split(new string[] { "\r\n", "\r", "\n" }, StringSplitOptions.RemoveEmptyEntries);
+        topResults = new ScoreboardElement[Mathf.Min(split.Length, 10)];
 
-        // A wrong count is reported but the entries that did arrive are still parsed; more than 10
-        // would overflow the array.
+        // A wrong count is reported but the entries that did arrive are still parsed, up to 10.
         if(split.Length != 10)
         {
             Debug.LogError("ERROR: did not receive 10 top highscore results, instead received " + split.Length);
@@ -62,7 +61,7 @@ public class ScoreboardPackage
             infoMessage = "ComunicationError";
         }
 
-        for(int i =0; i < split.Length; i++)
+        for(int i =0; i < topResults.Length; i++)
         {
             topResults[i] = ScoreboardElement.FromString(split[i]);
         }

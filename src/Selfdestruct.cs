@@ -23,6 +23,7 @@ public class Selfdestruct : MonoBehaviour
             {
                 Debug.LogWarning("No Animator for selfdestruct");
                 // Only this component is removed, so the object itself stays.
+                enabled = false;
                 Destroy(this);
                 return;
             }

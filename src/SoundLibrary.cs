@@ -60,7 +60,7 @@ public class SoundLibrary : MonoBehaviour, ISoundLibrary
             src.outputAudioMixerGroup = sfxGroup;
             src.Play();
 
-            Destroy(src.gameObject, src.clip.length + 0.5f);
+            Destroy(src.gameObject, (src.clip != null ? src.clip.length : 0) + 0.5f);
 
             return src;
         }

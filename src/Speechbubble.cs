@@ -32,7 +32,10 @@ public class Speechbubble : MonoBehaviour, IInjectableObject
         textDisplay = GetComponentInChildren<TMP_Text>();
         spriteRenderer = GetComponentInChildren<SpriteRenderer>();
         animator = GetComponent<Animator>();
-        animator.SetBool("big", showBig);
+        if (animator != null)
+        {
+            animator.SetBool("big", showBig);
+        }
         // The loop only starts when both text arrays have entries and display parts exist;
         // otherwise the bubble is forced hidden.
         if (textDisplay != null && spriteRenderer != null && textsDE.Length > 0 && textsENG.Length > 0 && !dontStartLoop)
@@ -40,7 +43,7 @@ public class Speechbubble : MonoBehaviour, IInjectableObject
             StartCoroutine(SpeechbubbleRoutine());
         } else
         {
-            animator.SetBool("show", false);
+            HideText();
         }
         // Detaching from the parent keeps the bubble in the world when its owner moves or is
         // destroyed.

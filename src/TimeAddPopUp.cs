@@ -30,7 +30,7 @@ public class TimeAddPopUp : MonoBehaviour, IInjectableObject
         {
             // flySpeed is a distance per frame, not per second, so the speed depends on frame
             // rate.
-            Vector2 newpos = Vector2.MoveTowards(myTransform.position, targetPos, flySpeed);
+            Vector3 newpos = Vector3.MoveTowards(myTransform.position, targetPos, flySpeed);
             myTransform.position = newpos;
             yield return new WaitForEndOfFrame();
         }

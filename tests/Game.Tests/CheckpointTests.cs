@@ -1,4 +1,5 @@
 using System.Linq;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,8 @@ public class CheckpointTests
         GameInfo info = Level();
         ParticleSystem burst = TestGame.Find<Player>().GetComponentInChildren<ParticleSystem>();
         burst.Stop();
+        // The timer's text away from the canvas plane, as on a camera-space canvas.
+        ((TMP_Text)TestGame.Field(TestGame.Find<LevelUI>(), "timeText")).transform.position += new Vector3(0, 0, 10);
 
         Walk(1, 0.9f);
         Checkpoint checkpoint = Object.FindObjectsOfType<Checkpoint>().Single(c => c.name == "Checkpoint 1");

@@ -67,6 +67,16 @@ public class LeaderboardTests
         Assert.Empty(Rows(handler));
     }
 
+    [Fact]
+    public void AShortTopListStillFormatsWithThePlayerAfterIt()
+    {
+        var package = new ScoreboardPackage(50, null);
+        package.GetTopCallback("P2 200\nP1 100");
+        package.GetRankCallback("2");
+
+        Assert.Equal(new[] { "P2", "P1", "" }, package.GetResultFormatted().Select(e => e.Name));
+    }
+
     /// <summary>
     /// A server on a free port holding scores P1 100 .. Pn n*100, each stored with the right hash.
     /// </summary>

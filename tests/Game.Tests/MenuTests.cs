@@ -92,8 +92,8 @@ public class MenuTests
         Assert.True(slides[0].GetComponent<Image>().color.a < 0.2f);
 
         Host.Run(0.3f);
-        Assert.True(slides[0].GetComponent<Image>().color.a > 0.8f);
         Assert.True(next.activeSelf);
+        Assert.Equal(1f, slides[0].GetComponent<Image>().color.a);
         Host.SetKey(KeyCode.Space, true);
         Host.Run(0.1f);
         Host.SetKey(KeyCode.Space, false);

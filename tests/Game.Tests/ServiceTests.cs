@@ -27,18 +27,22 @@ public class ServiceTests
     }
 
     [Fact]
-    public void SoundLibraryKeepsTheFirstDefinitionAndWarnsOnAnUndefinedSound()
+    public void SoundLibraryKeepsTheFirstDefinitionPlaysOneWithoutAClipAndWarnsOnAnUndefinedSound()
     {
         TestGame.Boot(() => Host.SetField(Prefabs.Services.GetComponent<SoundLibrary>(), "definitions", new[]
         {
             new SoundLibrary.DefinitionInfo { Type = PlayableSounds.PlayerJump, Clip = Prefabs.Clip("A", 1), Volume = 0.3f },
             new SoundLibrary.DefinitionInfo { Type = PlayableSounds.PlayerJump, Clip = Prefabs.Clip("B", 1) },
+            new SoundLibrary.DefinitionInfo { Type = PlayableSounds.CollectItem },
         }));
         SoundLibrary sounds = TestGame.Find<SoundLibrary>();
 
         Assert.Equal(("A", 0.3f), (sounds.Play(PlayableSounds.PlayerJump).clip.name, sounds.Play(PlayableSounds.PlayerJump).volume));
         Assert.Null(sounds.Play(PlayableSounds.StateUp));
         Assert.Contains("Warning: No definition of sound: StateUp", Host.Log);
+        AudioSource silent = sounds.Play(PlayableSounds.CollectItem);
+        Host.Run(0.6f);
+        Assert.True(silent == null);
     }
 
     [Theory]

@@ -154,6 +154,7 @@ public class WorldTests
             Scenes.Place(WorldPrefabs.Clouds, 0, 5);
             Scenes.Place(WorldPrefabs.Poster);
             Scenes.Place(WorldPrefabs.Bubble, -5);
+            Object.DestroyImmediate(Scenes.Place(WorldPrefabs.Bubble, 5).GetComponent<Animator>());
             Scenes.Place(WorldPrefabs.Title, -8, 3);
         });
         TestGame.Find<TextLibrary>().ChangeLanguageTo(Language.Deutsch);
@@ -167,7 +168,7 @@ public class WorldTests
         Host.Run(5);
 
         Assert.Null(TestGame.Find<Selfdestruct>());
-        Assert.Equal("Hallo", TestGame.Find<Speechbubble>().GetComponentInChildren<TMP_Text>().text);
-        Assert.True(TestGame.Find<Speechbubble>().GetComponent<Animator>().GetBool("show"));
+        Assert.All(Object.FindObjectsOfType<Speechbubble>(), b => Assert.Equal("Hallo", b.GetComponentInChildren<TMP_Text>().text));
+        Assert.True(Object.FindObjectsOfType<Speechbubble>().Single(b => b.GetComponent<Animator>() != null).GetComponent<Animator>().GetBool("show"));
     }
 }
