@@ -245,11 +245,9 @@ public class Boss : Enemy, IBoss, ICheatDefiner {
         // weakspot. That damage calls ApplyDamage directly and skips the damagable check.
         damagable = false;
         levelInfo.GetCamera().StartShake(mutationShakeDuration, mutationShakeMagnitude);
-        // The name is misleading: this is true when the player is to the right of the boss, and
-        // the boss then turns and moves toward the player.
-        var bossIsRight = (levelInfo.GetPlayerPosition() - transform.position).x > 0;
-        TurnTowards(!bossIsRight);
-        inputDir = bossIsRight ? -1 : 1;
+        var playerIsRight = (levelInfo.GetPlayerPosition() - transform.position).x > 0;
+        TurnTowards(!playerIsRight);
+        inputDir = playerIsRight ? -1 : 1;
         soundLibrary.Play(PlayableSounds.BossTransformation);
         spriteAnimator.Play(an_Transform);
         MakeNonColliding();

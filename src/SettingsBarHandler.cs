@@ -38,7 +38,7 @@ public class SettingsBarHandler : MonoBehaviour, IInjectableObject
             musicLevel = VolumeToIndex(music - musicOffset);
         }
 
-        // Called with increase false only to apply sprite and volume for the current level; this
+        // Called with step false only to apply sprite and volume for the current level; this
         // also plays a click sound.
         ChangeSFXVolume(false);
         ChangeMusicVolume(false);
@@ -65,11 +65,10 @@ public class SettingsBarHandler : MonoBehaviour, IInjectableObject
         soundLibrary.Play(PlayableSounds.MenuClick);
     }
 
-    public void ChangeSFXVolume(bool increase = true)
+    public void ChangeSFXVolume(bool step = true)
     {
-        // Each press steps the level down and wraps: 3, 2, 1, 0, then back to 3. The name says
-        // increase, but the level goes down.
-        sfxLevel = (sfxLevel + 4 + (increase ? -1 : 0)) % 4;
+        // Each press steps the level down and wraps: 3, 2, 1, 0, then back to 3.
+        sfxLevel = (sfxLevel + 4 + (step ? -1 : 0)) % 4;
         sfxImage.sprite = sfxSprites[sfxLevel];
         float volume = IndexToVolume(sfxLevel);
 
@@ -77,9 +76,9 @@ public class SettingsBarHandler : MonoBehaviour, IInjectableObject
         soundLibrary.Play(PlayableSounds.MenuClick);
     }
 
-    public void ChangeMusicVolume(bool increase = true)
+    public void ChangeMusicVolume(bool step = true)
     {
-        musicLevel = (musicLevel + 4 + (increase ? -1 : 0)) % 4;
+        musicLevel = (musicLevel + 4 + (step ? -1 : 0)) % 4;
         musicImage.sprite = musicSprites[musicLevel];
         float volume = IndexToVolume(musicLevel);
         mixer.SetFloat("MusicVolume", volume + musicOffset);
