@@ -132,10 +132,8 @@ public class CameraBehaviour : MonoBehaviour, IInjectableObject, ICameraBehaviou
 
     private void VerticalUpdate()
     {
-        float newY = 0;
-
         //dont let camera go down when you are going down. 
-        newY = inClimb ? displacement.y : Mathf.Min(0, displacement.y);
+        float newY = inClimb ? displacement.y : Mathf.Min(0, displacement.y);
 
         //if below high point, go towards it
         float highPoint = Mathf.Min(levelInfo.GetPlayerPosition().y, currentHighPoint);

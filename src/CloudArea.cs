@@ -40,6 +40,6 @@ public class CloudArea : MonoBehaviour
     /// </summary>
     internal Vector3 ResetX(CloudBehaviour cloud)
     {
-        return cloud.transform.position.x < bounds.x ? new Vector3(bounds.y, cloud.transform.position.y, cloud.transform.position.z) : new Vector3(bounds.x, cloud.transform.position.y, cloud.transform.position.z); ;
+        return cloud.transform.position.x < bounds.x ? new Vector3(bounds.y, cloud.transform.position.y, cloud.transform.position.z) : new Vector3(bounds.x, cloud.transform.position.y, cloud.transform.position.z);
     }
 }

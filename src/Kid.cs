@@ -81,7 +81,7 @@ public class Kid : Enemy, IInjectableObject
         System.Collections.Generic.List<RaycastHit2D> list = new System.Collections.Generic.List<RaycastHit2D>();
         // The ray starts one unit left of the pivot and reaches only hitDistance further, so just
         // an obstacle that close counts as blocked.
-        if (Physics2D.Raycast(transform.position + (Vector3.left), Vector2.left, fil, list, hitDistance) > 0)
+        if (Physics2D.Raycast(transform.position + Vector3.left, Vector2.left, fil, list, hitDistance) > 0)
         {
             return true;
         }

@@ -100,7 +100,7 @@ public class MovementComponent : MonoBehaviour, IInputConsumerComponent
         blockedBackward = false;
 
         int collisionCount = 0;
-        Collider2D[] overlaps = Physics2D.OverlapBoxAll((Vector2)forwardCheck.position, walkOffCheckSize, 0f, collisionLayer);
+        Collider2D[] overlaps = Physics2D.OverlapBoxAll(forwardCheck.position, walkOffCheckSize, 0f, collisionLayer);
 
         foreach (var coll in overlaps)
         {
@@ -114,7 +114,7 @@ public class MovementComponent : MonoBehaviour, IInputConsumerComponent
         blockedForward = collisionCount != 1;
 
         collisionCount = 0;
-        overlaps = Physics2D.OverlapBoxAll((Vector2)backwardsCheck.position, walkOffCheckSize, 0f, collisionLayer);
+        overlaps = Physics2D.OverlapBoxAll(backwardsCheck.position, walkOffCheckSize, 0f, collisionLayer);
 
         foreach (var coll in overlaps)
         {

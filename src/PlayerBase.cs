@@ -218,7 +218,7 @@ public abstract class PlayerBase : Entity, IPlayer, IDamagable, IJumpoffTrigger,
         base.Awake();
 
         // Establishing state machine
-        stateMachine = new StateMachine($"Player");
+        stateMachine = new StateMachine("Player");
 
         // Setting up entities
         jumpingComponent.SetEntity(this);
@@ -697,7 +697,7 @@ public abstract class PlayerBase : Entity, IPlayer, IDamagable, IJumpoffTrigger,
     private bool CrouchRequested()
     {
         // Crouch start
-        return GetVertical() < -0.3 ? true : false;
+        return GetVertical() < -0.3;
     }
 
     /// <summary>
@@ -707,7 +707,7 @@ public abstract class PlayerBase : Entity, IPlayer, IDamagable, IJumpoffTrigger,
     private bool CrouchRequestEnded()
     {
         // Crouch ended
-        return GetVertical() >= 0 ? true : false;
+        return GetVertical() >= 0;
     }
 
     /// <summary>
@@ -717,7 +717,7 @@ public abstract class PlayerBase : Entity, IPlayer, IDamagable, IJumpoffTrigger,
     private bool StoppedMoving()
     {
         // Stopped moving
-        return rigidbody.velocity.magnitude < settings.StoppedMovingSpeed ? true : false;
+        return rigidbody.velocity.magnitude < settings.StoppedMovingSpeed;
     }
 
     /// <summary>

@@ -65,7 +65,7 @@ public class StateMachineDebugger : MonoBehaviour, IInjectableObject
         if (messages.Count < 1)
             return;
 
-        string msg = $"StateMachine Log for {stateMachine.ToString()}{Environment.NewLine}";
+        string msg = $"StateMachine Log for {stateMachine}{Environment.NewLine}";
         msg = $"{msg}--------------{Environment.NewLine}";
         foreach (string message in messages)
         {

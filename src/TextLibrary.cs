@@ -16,9 +16,9 @@ public class TextLibrary : MonoBehaviour, ITextLibrary
     public class TextBlock 
     {
         public TextType Type;
-        [TextAreaAttribute(0, 10)]
+        [TextArea(0, 10)]
         public string GermanText;
-        [TextAreaAttribute(0, 10)]
+        [TextArea(0, 10)]
         public string EnglishText;
     }
 

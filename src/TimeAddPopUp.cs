@@ -30,8 +30,7 @@ public class TimeAddPopUp : MonoBehaviour, IInjectableObject
         {
             // flySpeed is a distance per frame, not per second, so the speed depends on frame
             // rate.
-            Vector3 newpos = Vector3.MoveTowards(myTransform.position, targetPos, flySpeed);
-            myTransform.position = newpos;
+            myTransform.position = Vector3.MoveTowards(myTransform.position, targetPos, flySpeed);
             yield return new WaitForEndOfFrame();
         }
 
